@@ -1,0 +1,15 @@
+using UnityEngine;
+
+
+public class iosNotification : MonoBehaviour {
+
+	public string text_msg = "Filled lives, come to play Goofy Monsters!";
+	/// <summary>
+	/// Delay passed to sendNotification; 3600 gives the hour after launch.
+	/// </summary>
+	public int time = 3600;
+	public int number = 5;
+	void Start () {
+		MoonlightNotificationPlugin.sendNotification(text_msg, time);
+	}
+}
