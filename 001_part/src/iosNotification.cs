@@ -10,6 +10,9 @@ public class iosNotification : MonoBehaviour {
 	public int time = 3600;
 	public int number = 5;
 	void Start () {
-		MoonlightNotificationPlugin.sendNotification(text_msg, time);
+		// Not scheduled while the player has switched notifications off.
+		if (SaveGame.instance.notificationsActive) {
+			MoonlightNotificationPlugin.sendNotification(text_msg, time);
+		}
 	}
 }

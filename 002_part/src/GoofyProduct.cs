@@ -219,6 +219,8 @@ public class GoofyProduct : MonoBehaviour
             // The coin balance is saved twice, under Coins.ItemId by TakeItem and under
             // "PlayerCoins" here.
             PlayerPrefs.SetInt ("PlayerCoins", GoofyStore.instance.Coins.amount);
+            // Asks for a rating when the store is left.
+            PlayerPrefs.SetInt("BoughtItem", 1);
 
             // Update analytics
             if (ItemId != null)
@@ -248,6 +250,8 @@ public class GoofyProduct : MonoBehaviour
 
             GoofyStore.instance.TakeItem(GoofyStore.instance.Coins, (int)paymentAmount);
             PlayerPrefs.SetInt ("PlayerCoins", GoofyStore.instance.Coins.amount);
+            // Asks for a rating when the store is left.
+            PlayerPrefs.SetInt("BoughtItem", 1);
 
             // Update analytics
             if (ItemId != null)

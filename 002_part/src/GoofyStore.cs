@@ -182,18 +182,34 @@ public class GoofyStore : MonoBehaviour
 
 	public void StartIabServiceInBg()
     {
+        InAppBilling.StartService();
     }
 
 	public void StopIabServiceInBg()
     {
+        InAppBilling.StopService();
     }
 
 	public void RestoreTransactions()
     {
+        RefreshInventory();
     }
 
 	public void RefreshInventory()
     {
+        // Monsters are the only items bought for good, so the owned ids the service reports are
+        // matched against them.
+        GoofyProduct[] monsters = { MonsterBaby, MonsterCoelho, MonsterDiabinho, MonsterET, MonsterGangster,
+            MonsterGelo, MonsterGhost, MonsterMumia, MonsterNinja, MonsterPedra, MonsterPirata, MonsterRapper,
+            MonsterReilouco, MonsterRobo, MonsterUnicornio, MonsterRosa, MonsterZumbi, MonsterTricornio };
+        foreach (string itemId in InAppBilling.QueryPurchases())
+        {
+            foreach (GoofyProduct monster in monsters)
+            {
+                if (monster.ItemId == itemId)
+                    GiveMonster(monster);
+            }
+        }
     }
 
 

@@ -33,11 +33,12 @@ public class GuiCoins : MonoBehaviour {
 	}
 	
     /// <summary>
-    /// Forces an immediate check instead of waiting for the poll. The shown value always comes from
-    /// the store.
+    /// Adds change to the store's coins, then forces an immediate check instead of waiting for the
+    /// poll. The shown value always comes from the store.
     /// </summary>
     public void UpdateCoins(int change)
     {
+        GoofyStore.instance.GiveItem(GoofyStore.instance.Coins, change);
         UpdateGui();
     }
 

@@ -80,5 +80,6 @@ public class LoadScene : MonoBehaviour {
         SaveGame.instance.notificationsActive = !SaveGame.instance.notificationsActive;
         notificationsOn.SetActive(SaveGame.instance.notificationsActive);
         notificationsOff.SetActive(!SaveGame.instance.notificationsActive);
+        SaveGame.instance.SaveGameData();
     }
 }

@@ -55,6 +55,7 @@ public class SetLanguage : MonoBehaviour {
             }
             
         }
+        LanguageManager.Instance.ChangeLanguage(activeLang);
         // Icons are refreshed repeatedly, starting shortly after Start, so late-enabled icons
         // still match the active language.
         InvokeRepeating("ToggleIcons", 0.05f, 0.1f);

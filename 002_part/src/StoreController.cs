@@ -22,6 +22,9 @@ public class StoreController : MonoBehaviour
         panelStore.SetActive(false);
         
         sg = SaveGame.instance;
+        gl = PanelTop.Instance.GuiLifes;
+        gc = PanelTop.Instance.GuiCoins;
+        gr = PanelTop.Instance.GuiRoulette;
     }
 
     public void OpenStoreWindow()

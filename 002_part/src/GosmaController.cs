@@ -5,8 +5,10 @@ using UnityEngine.UI;
 /// While open, tiles move to tilesLayer. A tap on a TileGosma with no Box over it spawns goo and
 /// uses one from the store.
 /// </summary>
-public class NewGosma : MonoBehaviour
+public class GosmaController : MonoBehaviour
 {
+    public static GosmaController instance;
+
     public GameObject gosma;
 
     public Sprite btnCancelImage;
@@ -47,10 +49,18 @@ public class NewGosma : MonoBehaviour
 
     void Awake()
     {
+        instance = this;
+
         myButton = GetComponent<Button>();
 
         // Kept so CloseGosmaPanel can restore it after the cancel icon.
         btnImage = myButton.image.sprite;
+    }
+
+    // True while the goo panel is open (placing mode).
+    public bool isShow()
+    {
+        return openPanel;
     }
 
     void Start()
@@ -224,7 +234,8 @@ public class NewGosma : MonoBehaviour
             }
 
             //emulador
-            if (Input.GetButtonDown("Fire1"))
+            // Rechecked, so a touch that already placed goo this frame does not place it again.
+            if (openPanel && Input.GetButtonDown("Fire1"))
             {
                 // Mouse input, for the editor, has no touch cooldown.
                 Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);

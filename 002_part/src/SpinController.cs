@@ -1,0 +1,7 @@
+using UnityEngine;
+
+/// <summary>
+/// The roulette's wheel, referenced by MapController; nothing calls a member.
+/// </summary>
+public class SpinController : MonoBehaviour {
+}

@@ -1,0 +1,19 @@
+// Stand-in for the game's link to an outside ads service (not had here): logs what it is sent.
+using UnityEngine;
+
+public class AdsController : MonoBehaviour
+{
+    public static AdsController instance;
+
+    void Awake()
+    {
+        if (instance == null)
+            instance = this;
+        DontDestroyOnLoad(gameObject);
+    }
+
+    public void UpdateStore()
+    {
+        Debug.Log("[ads] update store");
+    }
+}
