@@ -46,6 +46,8 @@ static class Program
                 Console.WriteLine(e);
             }
         }
+        // As Unity does when the application quits, the PlayerPrefs are written to disk.
+        PlayerPrefs.Save();
     }
 
     static void Command(string[] w)

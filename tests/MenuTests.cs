@@ -1,0 +1,93 @@
+using System.Text.RegularExpressions;
+
+public class MenuTests
+{
+    // What one command printed, up to the next command.
+    static string Out(string log, string command) => Game.After(log, command).Split("\n> ")[0];
+
+    // Job 1: the sample's welcome notification, then its three GUI buttons reach the notification centre.
+    [Fact]
+    public void NotificationPluginSampleSendsClearsAndNumbers()
+    {
+        string log = new Game().PlayScene("NotificationTest", "show", "tap 360 1160", "tap 360 1070", "tap 360 980");
+        Assert.Contains("[notification] scheduled in 0s: Welcome to the application!", log);
+        Assert.Contains("GUI \"Send Notification\" (360,1160)", log);
+        Assert.Contains("GUI \"Clear Notification\" (360,1070)", log);
+        Assert.Contains("GUI \"Select number of notifications\" (360,980)", log);
+        Assert.Contains("[notification] scheduled in 30s: MoonlightNotificationPlugin, which allows",
+            Out(log, "tap 360 1160"));
+        Assert.Contains("[notification] cleared 2", Out(log, "tap 360 1070"));
+        Assert.Contains("[notification] badge 5", Out(log, "tap 360 980"));
+    }
+
+    // Job 2: the reminder is scheduled an hour after launch, and not when notifications are switched off.
+    [Fact]
+    public void ReminderScheduledAnHourAfterLaunchUnlessSwitchedOff()
+    {
+        Assert.Contains("[notification] scheduled in 3600s: Filled lives, come to play Goofy Monsters!",
+            new Game().Play("wait 1"));
+        var off = new Game();
+        off.Save("i\tNotificationsActive\t0");
+        Assert.DoesNotContain("[notification]", off.Play("wait 1"));
+    }
+
+    // Job 3: panels open and close, the notifications switch flips its icon and is saved, restore gives nothing, Play loads the map.
+    [Fact]
+    public void MainMenuPanelsNotificationsRestoreAndPlay()
+    {
+        var g = new Game();
+        string log = g.Play("click BtnOptions", "show PanelOptions", "click BtnLanguages", "show PanelLanguages",
+            "click BtnLanguagesClose", "click BtnCredits", "show PanelCredits", "click BtnCreditsClose",
+            "show Notifications", "click BtnNotifications", "show Notif", "click BtnRestore", "prefs",
+            "click BtnOptionsClose", "show Panel", "click BtnPlay", "wait 1", "show Level1");
+        Assert.Contains("PanelOptions (360,640)", Out(log, "show PanelOptions"));
+        Assert.Contains("PanelLanguages (360,640)", Out(log, "show PanelLanguages"));
+        Assert.Contains("PanelCredits (360,640)", Out(log, "show PanelCredits"));
+        Assert.DoesNotContain("\nPanel", Out(log, "show Panel"));
+        Assert.Contains("NotificationsOn (", Out(log, "show Notifications"));
+        Assert.DoesNotContain("NotificationsOff (", Out(log, "show Notifications"));
+        Assert.Contains("NotificationsOff (", Out(log, "show Notif"));
+        Assert.DoesNotContain("NotificationsOn (", Out(log, "show Notif"));
+        Assert.Contains("[billing] purchases: nothing owned", Out(log, "click BtnRestore"));
+        string prefs = Out(log, "prefs");
+        Assert.Contains("i\tNotificationsActive\t0", prefs);
+        Assert.Single(Regex.Matches(prefs, "monster_"));
+        Assert.DoesNotContain("PlayerCoins", prefs);
+        Assert.Contains("Level1 (", Out(log, "show Level1"));
+
+        string again = g.Play("click BtnOptions", "show Notifications");
+        Assert.Contains("NotificationsOff (", Out(again, "show Notifications"));
+        Assert.DoesNotContain("NotificationsOn (", Out(again, "show Notifications"));
+    }
+
+    // Job 4: the device's language at launch, then a chosen one changes the looked-up texts, the icon, and is kept.
+    [Fact]
+    public void LanguageFromDeviceThenChosenOneIsUsedAndSaved()
+    {
+        var g = new Game();
+        g.Env["LANG"] = "fr_FR.UTF-8";
+        string log = g.Play("click BtnPlay", "wait 1", "click Level1", "show LevelName", "click BtnHome", "wait 1",
+            "click BtnOptions", "click BtnLanguages", "wait 0.2", "show Image Selected", "click BtnLang_it",
+            "show Image Sel", "click BtnPlay", "wait 1", "click Level1", "show LevelNam");
+        Assert.Contains("LevelName (360,960) \"Niveau 1\"", Out(log, "show LevelName"));
+        Assert.Matches("^[^\n]*\nImage Selected fr \\([^\n]*\n?$", Out(log, "show Image Selected"));
+        Assert.Matches("^[^\n]*\nImage Selected it \\([^\n]*\n?$", Out(log, "show Image Sel"));
+        Assert.Contains("LevelName (360,960) \"Livello 1\"", Out(log, "show LevelNam"));
+
+        string again = g.Play("click BtnPlay", "wait 1", "click Level1", "show LevelName");
+        Assert.Contains("LevelName (360,960) \"Livello 1\"", Out(again, "show LevelName"));
+    }
+
+    // SetLanguage's device mapping: Brazilian Portuguese gets its own code, an unlisted language falls back to English.
+    [Fact]
+    public void LanguageDeviceMappingAndFallback()
+    {
+        foreach (var (lang, code) in new[] { ("pt_BR.UTF-8", "pt-BR"), ("ja_JP.UTF-8", "en") })
+        {
+            var g = new Game();
+            g.Env["LANG"] = lang;
+            string log = g.Play("click BtnOptions", "click BtnLanguages", "wait 0.2", "show Image Selected");
+            Assert.Matches("^[^\n]*\nImage Selected " + code + " \\([^\n]*\n?$", Out(log, "show Image Selected"));
+        }
+    }
+}
