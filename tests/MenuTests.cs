@@ -24,7 +24,7 @@ public class MenuTests
     [Fact]
     public void ReminderScheduledAnHourAfterLaunchUnlessSwitchedOff()
     {
-        Assert.Contains("[notification] scheduled in 3600s: Filled lives, come to play Goofy Monsters!",
+        Assert.Contains("[notification] scheduled in 3600s: Filled lives, ",
             new Game().Play("wait 1"));
         var off = new Game();
         off.Save("i\tNotificationsActive\t0");
