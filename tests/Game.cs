@@ -42,6 +42,18 @@ public class Game
         return PlayScene("Main", commands);
     }
 
+    // What each run of a command printed, up to the next command, in order.
+    public static string[] Outputs(string log, string command)
+    {
+        return log.Split("\n> ").Where(s => s.StartsWith(command)).ToArray();
+    }
+
+    // What the last run of a command printed, up to the next command.
+    public static string Output(string log, string command)
+    {
+        return Outputs(log, command).Last();
+    }
+
     // The log after the last line that starts with the command: what that command showed.
     public static string After(string log, string command)
     {

@@ -1,8 +1,5 @@
 public class LevelPlayTests
 {
-    // What each run of a command printed, in order.
-    static string[] Out(string log, string command) => log.Split("\n> ").Where(s => s.StartsWith(command)).ToArray();
-
     static readonly string[] OpenLevel2 = { "click BtnPlay", "wait 1", "click Level2", "click BtnLevelPlay", "wait 1" };
 
     // Job 7: the map loads, a swipe slides to the wall, a blocked swipe only plays feedback, the win scores, saves and opens the next level.
@@ -14,11 +11,11 @@ public class LevelPlayTests
         string log = g.Play(OpenLevel2.Concat(new[] { "swipe 520 800 0 200", "wait 1", "show Monster(",
             "swipe 520 800 -200 0", "wait 1", "show Monster(", "swipe 200 800 0 -200", "wait 2", "show LevelPoints", "prefs" }).ToArray());
         Assert.Contains("[map] 35 objects", log);
-        string blocked = Out(log, "swipe 520 800 0 200")[0];
+        string blocked = Game.Outputs(log, "swipe 520 800 0 200")[0];
         Assert.Contains("[sound] movimentonaopode", blocked);
         Assert.DoesNotContain("MOVE MONSTER", blocked);
-        Assert.Contains("Monster(Clone) (520,800)", Out(log, "show Monster(")[0]);
-        Assert.Contains("Monster(Clone) (200,800)", Out(log, "show Monster(")[1]);
+        Assert.Contains("Monster(Clone) (520,800)", Game.Outputs(log, "show Monster(")[0]);
+        Assert.Contains("Monster(Clone) (200,800)", Game.Outputs(log, "show Monster(")[1]);
         Assert.Contains("[anim] Stars: 3star", log);
         Assert.Contains("LevelPoints (360,680) \"+300\"", log);
         Assert.Contains("[social] score 2 -> ", log);
@@ -37,21 +34,21 @@ public class LevelPlayTests
             "swipe 200 800 0 -200", "wait 0.5", "show Finish", "wait 1", "show Monster(", "show PanelLose",
             "click BtnLoseRestart", "wait 1", "swipe 200 800 200 0", "wait 1", "swipe 360 800 200 0", "wait 1", "show Monster(");
         Assert.Contains("[sound] caindo", log);
-        Assert.DoesNotContain("Finish(Clone) (520,480)", Out(log, "show Finish")[0]);
-        Assert.DoesNotContain("Monster(Clone)", Out(log, "show Monster(")[0]);
+        Assert.DoesNotContain("Finish(Clone) (520,480)", Game.Outputs(log, "show Finish")[0]);
+        Assert.DoesNotContain("Monster(Clone)", Game.Outputs(log, "show Monster(")[0]);
         Assert.Contains("PanelLose (360,640)", log);
         Assert.Contains("[anim] BreakBox(Clone): break", log);
-        Assert.Contains("Monster(Clone) (520,800)", Out(log, "show Monster(")[1]);
+        Assert.Contains("Monster(Clone) (520,800)", Game.Outputs(log, "show Monster(")[1]);
 
         g.Save("i\tCurrentStep\t3", "i\tCurrentLevelWRL01\t3");
         log = g.Play("click BtnPlay", "wait 1", "click Level4", "click BtnLevelPlay", "wait 1", "show Gosma(",
             "swipe 200 880 200 0", "wait 2", "show Monster(", "swipe 200 720 0 -200", "wait 1",
             "swipe 200 400 200 0", "wait 2", "show Monster(", "show Gosma(");
         Assert.Contains("[sound] teletransporte", log);
-        Assert.Contains("Monster(Clone) (200,720)", Out(log, "show Monster(")[0]);
-        Assert.Contains("\nGosma(Clone) (360,400)", Out(log, "show Gosma(")[0]);
-        Assert.Contains("Monster(Clone) (360,400)", Out(log, "show Monster(")[1]);
-        Assert.DoesNotContain("\nGosma(Clone)", Out(log, "show Gosma(")[1]);
+        Assert.Contains("Monster(Clone) (200,720)", Game.Outputs(log, "show Monster(")[0]);
+        Assert.Contains("\nGosma(Clone) (360,400)", Game.Outputs(log, "show Gosma(")[0]);
+        Assert.Contains("Monster(Clone) (360,400)", Game.Outputs(log, "show Monster(")[1]);
+        Assert.DoesNotContain("\nGosma(Clone)", Game.Outputs(log, "show Gosma(")[1]);
     }
 
     // Job 9: pause ignores swipes, resume, restart takes a life, next level gives one back and opens the next window; restart with no life opens the life store, exit goes to the map.
@@ -64,7 +61,7 @@ public class LevelPlayTests
             "show Monster(", "click BtnResume", "swipe 520 800 -200 0", "wait 1", "show Monster(", "click BtnRestart", "wait 1",
             "show Monster(", "swipe 520 800 -200 0", "wait 1", "swipe 200 800 0 -200", "wait 2", "prefs",
             "click BtnNext", "wait 3", "show LevelName", "show Lifes" }).ToArray());
-        string[] monster = Out(log, "show Monster(");
+        string[] monster = Game.Outputs(log, "show Monster(");
         Assert.Contains("PanelPause (360,640)", log);
         Assert.Contains("Monster(Clone) (520,800)", monster[0]);
         Assert.Contains("Monster(Clone) (200,800)", monster[1]);
@@ -89,13 +86,13 @@ public class LevelPlayTests
         string log = g.Play(open.Concat(new[] { "click BtnTutorialClose", "show BtnHelp", "click BtnHelp", "show PanelTutorial0",
             "click BtnTutorialClose", "click BtnHint", "show Hint", "swipe 200 720 0 -200", "wait 1", "show Monster(",
             "swipe 200 720 200 0", "wait 1", "show Monster(", "prefs" }).ToArray());
-        Assert.Contains("PanelTutorial0 (360,640)", Out(log, "show PanelTutorial0")[0]);
-        Assert.DoesNotContain("BtnHelp (", Out(log, "show BtnHelp")[0]);
-        Assert.Contains("BtnHelp (640,1200) [on]", Out(log, "show BtnHelp")[1]);
-        Assert.Contains("PanelTutorial0 (360,640)", Out(log, "show PanelTutorial0")[1]);
+        Assert.Contains("PanelTutorial0 (360,640)", Game.Outputs(log, "show PanelTutorial0")[0]);
+        Assert.DoesNotContain("BtnHelp (", Game.Outputs(log, "show BtnHelp")[0]);
+        Assert.Contains("BtnHelp (640,1200) [on]", Game.Outputs(log, "show BtnHelp")[1]);
+        Assert.Contains("PanelTutorial0 (360,640)", Game.Outputs(log, "show PanelTutorial0")[1]);
         Assert.Contains("HintRight (", Game.After(log, "show Hint"));
-        Assert.Contains("Monster(Clone) (200,720)", Out(log, "show Monster(")[0]);
-        Assert.Contains("Monster(Clone) (520,720)", Out(log, "show Monster(")[1]);
+        Assert.Contains("Monster(Clone) (200,720)", Game.Outputs(log, "show Monster(")[0]);
+        Assert.Contains("Monster(Clone) (520,720)", Game.Outputs(log, "show Monster(")[1]);
         Assert.Contains("i\thints\t2\n", Game.After(log, "prefs"));
 
         log = g.Play(open);
@@ -112,12 +109,12 @@ public class LevelPlayTests
         string log = g.Play(OpenLevel2.Concat(new[] { "click BtnGoo", "show BtnGoo", "show PanelGoo", "show BtnHint",
             "tap 360 720", "wait 0.1", "show Gosma(", "show GooLeft", "click BtnGoo", "wait 0.5", "show PanelStore", "show PanelGoo", "prefs" }).ToArray());
         Assert.Contains("BtnGoo (200,80) [on] sprite=cancel", log);
-        Assert.Contains("PanelGoo (360,160)", Out(log, "show PanelGoo")[0]);
+        Assert.Contains("PanelGoo (360,160)", Game.Outputs(log, "show PanelGoo")[0]);
         Assert.Contains("BtnHint (520,80) [off]", log);
         Assert.Contains("\nGosma(Clone) (360,720)", log);
         Assert.Contains("GooLeft (240,60) \"0\"", log);
         Assert.Contains("PanelStore (360,640)", log);
-        Assert.DoesNotContain("PanelGoo (", Out(log, "show PanelGoo")[1]);
+        Assert.DoesNotContain("PanelGoo (", Game.Outputs(log, "show PanelGoo")[1]);
         Assert.Contains("i\tgoo\t0\n", Game.After(log, "prefs"));
 
         g = new Game();
@@ -171,11 +168,11 @@ public class LevelPlayTests
         string log = g.Play("click BtnPlay", "wait 1", "click Level1", "click BtnLevelPlay", "wait 1", "click BtnHint", "click BtnHint",
             "wait 0.5", "show PanelStore", "swipe 200 720 200 0", "wait 1", "show Hint", "swipe 520 720 0 -200", "wait 2", "prefs",
             "click BtnNext", "wait 3", "click BtnLevelPlay", "wait 1", "click BtnHint", "wait 0.5", "show PanelStore", "show Hint");
-        Assert.DoesNotContain("PanelStore (", Out(log, "show PanelStore")[0]);
-        Assert.Contains("HintDown (", Out(log, "show Hint")[0]);
+        Assert.DoesNotContain("PanelStore (", Game.Outputs(log, "show PanelStore")[0]);
+        Assert.Contains("HintDown (", Game.Outputs(log, "show Hint")[0]);
         Assert.Contains("[anim] Stars: 3star", log);
         Assert.Contains("i\thints\t0\n", Game.After(log, "prefs"));
-        Assert.Contains("PanelStore (360,640)", Out(log, "show PanelStore")[1]);
-        Assert.DoesNotContain("\nHint", Out(log, "show Hint")[1]);
+        Assert.Contains("PanelStore (360,640)", Game.Outputs(log, "show PanelStore")[1]);
+        Assert.DoesNotContain("\nHint", Game.Outputs(log, "show Hint")[1]);
     }
 }

@@ -1,8 +1,5 @@
 public class MapAndEffectsTests
 {
-    // What each run of a command printed, in order.
-    static string[] Out(string log, string command) => log.Split("\n> ").Where(s => s.StartsWith(command)).ToArray();
-
     // Job 6: level buttons show the global number and stars and open when reached or completed; the window shows the level, time and stars; Play takes a life; with none, free lives once, then the life store.
     [Fact]
     public void Job06_WorldMap()
@@ -16,7 +13,7 @@ public class MapAndEffectsTests
             "Level21 (160,2460) [on]", "Level22 (290,2570) [off]", "Text (160,2460) \"21\"", "LevelName (360,960) \"Level 2\"",
             "LevelTime (360,900) \"01:15\"", "[map] 35 objects" })
             Assert.Contains(b, log);
-        string[] stars = Out(log, "show Star");
+        string[] stars = Game.Outputs(log, "show Star");
         Assert.Contains("Star1 (260,220)", stars[0]);
         Assert.DoesNotContain("Star2 (290,220)", stars[0]);
         Assert.Contains("Star2 (160,2420)", stars[0]);
@@ -42,7 +39,7 @@ public class MapAndEffectsTests
     {
         var g = new Game();
         string log = g.Play("wait 3", "show Cloud", "wait 60", "show Cloud");
-        foreach (string clouds in Out(log, "show Cloud"))
+        foreach (string clouds in Game.Outputs(log, "show Cloud"))
             Assert.InRange(clouds.Split('\n').Count(l => l.StartsWith("Cloud") && !l.StartsWith("CloudSpawner")), 1, 3);
 
         g.Save("i\tCurrentStep\t3", "i\tCurrentLevelWRL01\t3");
@@ -51,9 +48,9 @@ public class MapAndEffectsTests
             "swipe 520 800 -200 0", "show Trail");
         Assert.Contains("ParticlesGreen (", log);
         Assert.DoesNotContain("ParticlesSnow (", log);
-        Assert.Contains("[anim] BlockEffect: play", Out(log, "tap 600 800")[0]);
-        Assert.DoesNotContain("BlockEffect", Out(log, "tap 120 400")[0]);
-        string[] tiles = Out(log, "show sprite");
+        Assert.Contains("[anim] BlockEffect: play", Game.Outputs(log, "tap 600 800")[0]);
+        Assert.DoesNotContain("BlockEffect", Game.Outputs(log, "tap 120 400")[0]);
+        string[] tiles = Game.Outputs(log, "show sprite");
         Assert.DoesNotContain("sprite (", tiles[0] + tiles[2]);
         foreach (string tile in new[] { "(280,640)", "(360,640)", "(440,640)", "(360,560)" })
             Assert.Contains("sprite " + tile, tiles[1]);

@@ -2,9 +2,6 @@ using System.Text.RegularExpressions;
 
 public class MenuTests
 {
-    // What one command printed, up to the next command.
-    static string Out(string log, string command) => Game.After(log, command).Split("\n> ")[0];
-
     // Job 1: the sample's welcome notification, then its three GUI buttons reach the notification centre.
     [Fact]
     public void NotificationPluginSampleSendsClearsAndNumbers()
@@ -15,9 +12,9 @@ public class MenuTests
         Assert.Contains("GUI \"Clear Notification\" (360,1070)", log);
         Assert.Contains("GUI \"Select number of notifications\" (360,980)", log);
         Assert.Contains("[notification] scheduled in 30s: MoonlightNotificationPlugin, which allows",
-            Out(log, "tap 360 1160"));
-        Assert.Contains("[notification] cleared 2", Out(log, "tap 360 1070"));
-        Assert.Contains("[notification] badge 5", Out(log, "tap 360 980"));
+            Game.Output(log, "tap 360 1160"));
+        Assert.Contains("[notification] cleared 2", Game.Output(log, "tap 360 1070"));
+        Assert.Contains("[notification] badge 5", Game.Output(log, "tap 360 980"));
     }
 
     // Job 2: the reminder is scheduled an hour after launch, and not when notifications are switched off.
@@ -40,24 +37,24 @@ public class MenuTests
             "click BtnLanguagesClose", "click BtnCredits", "show PanelCredits", "click BtnCreditsClose",
             "show Notifications", "click BtnNotifications", "show Notif", "click BtnRestore", "prefs",
             "click BtnOptionsClose", "show Panel", "click BtnPlay", "wait 1", "show Level1");
-        Assert.Contains("PanelOptions (360,640)", Out(log, "show PanelOptions"));
-        Assert.Contains("PanelLanguages (360,640)", Out(log, "show PanelLanguages"));
-        Assert.Contains("PanelCredits (360,640)", Out(log, "show PanelCredits"));
-        Assert.DoesNotContain("\nPanel", Out(log, "show Panel"));
-        Assert.Contains("NotificationsOn (", Out(log, "show Notifications"));
-        Assert.DoesNotContain("NotificationsOff (", Out(log, "show Notifications"));
-        Assert.Contains("NotificationsOff (", Out(log, "show Notif"));
-        Assert.DoesNotContain("NotificationsOn (", Out(log, "show Notif"));
-        Assert.Contains("[billing] purchases: nothing owned", Out(log, "click BtnRestore"));
-        string prefs = Out(log, "prefs");
+        Assert.Contains("PanelOptions (360,640)", Game.Output(log, "show PanelOptions"));
+        Assert.Contains("PanelLanguages (360,640)", Game.Output(log, "show PanelLanguages"));
+        Assert.Contains("PanelCredits (360,640)", Game.Output(log, "show PanelCredits"));
+        Assert.DoesNotContain("\nPanel", Game.Output(log, "show Panel"));
+        Assert.Contains("NotificationsOn (", Game.Output(log, "show Notifications"));
+        Assert.DoesNotContain("NotificationsOff (", Game.Output(log, "show Notifications"));
+        Assert.Contains("NotificationsOff (", Game.Output(log, "show Notif"));
+        Assert.DoesNotContain("NotificationsOn (", Game.Output(log, "show Notif"));
+        Assert.Contains("[billing] purchases: nothing owned", Game.Output(log, "click BtnRestore"));
+        string prefs = Game.Output(log, "prefs");
         Assert.Contains("i\tNotificationsActive\t0", prefs);
         Assert.Single(Regex.Matches(prefs, "monster_"));
         Assert.DoesNotContain("PlayerCoins", prefs);
-        Assert.Contains("Level1 (", Out(log, "show Level1"));
+        Assert.Contains("Level1 (", Game.Output(log, "show Level1"));
 
         string again = g.Play("click BtnOptions", "show Notifications");
-        Assert.Contains("NotificationsOff (", Out(again, "show Notifications"));
-        Assert.DoesNotContain("NotificationsOn (", Out(again, "show Notifications"));
+        Assert.Contains("NotificationsOff (", Game.Output(again, "show Notifications"));
+        Assert.DoesNotContain("NotificationsOn (", Game.Output(again, "show Notifications"));
     }
 
     // Job 4: the device's language at launch, then a chosen one changes the looked-up texts, the icon, and is kept.
@@ -69,13 +66,13 @@ public class MenuTests
         string log = g.Play("click BtnPlay", "wait 1", "click Level1", "show LevelName", "click BtnHome", "wait 1",
             "click BtnOptions", "click BtnLanguages", "wait 0.2", "show Image Selected", "click BtnLang_it",
             "show Image Sel", "click BtnPlay", "wait 1", "click Level1", "show LevelNam");
-        Assert.Contains("LevelName (360,960) \"Niveau 1\"", Out(log, "show LevelName"));
-        Assert.Matches("^[^\n]*\nImage Selected fr \\([^\n]*\n?$", Out(log, "show Image Selected"));
-        Assert.Matches("^[^\n]*\nImage Selected it \\([^\n]*\n?$", Out(log, "show Image Sel"));
-        Assert.Contains("LevelName (360,960) \"Livello 1\"", Out(log, "show LevelNam"));
+        Assert.Contains("LevelName (360,960) \"Niveau 1\"", Game.Output(log, "show LevelName"));
+        Assert.Matches("^[^\n]*\nImage Selected fr \\([^\n]*\n?$", Game.Output(log, "show Image Selected"));
+        Assert.Matches("^[^\n]*\nImage Selected it \\([^\n]*\n?$", Game.Output(log, "show Image Sel"));
+        Assert.Contains("LevelName (360,960) \"Livello 1\"", Game.Output(log, "show LevelNam"));
 
         string again = g.Play("click BtnPlay", "wait 1", "click Level1", "show LevelName");
-        Assert.Contains("LevelName (360,960) \"Livello 1\"", Out(again, "show LevelName"));
+        Assert.Contains("LevelName (360,960) \"Livello 1\"", Game.Output(again, "show LevelName"));
     }
 
     // SetLanguage's device mapping: Brazilian Portuguese gets its own code, an unlisted language falls back to English.
@@ -87,7 +84,7 @@ public class MenuTests
             var g = new Game();
             g.Env["LANG"] = lang;
             string log = g.Play("click BtnOptions", "click BtnLanguages", "wait 0.2", "show Image Selected");
-            Assert.Matches("^[^\n]*\nImage Selected " + code + " \\([^\n]*\n?$", Out(log, "show Image Selected"));
+            Assert.Matches("^[^\n]*\nImage Selected " + code + " \\([^\n]*\n?$", Game.Output(log, "show Image Selected"));
         }
     }
 }
