@@ -170,6 +170,7 @@ public class LevelPlayTests
             "click BtnNext", "wait 3", "click BtnLevelPlay", "wait 1", "click BtnHint", "wait 0.5", "show PanelStore", "show Hint");
         Assert.DoesNotContain("PanelStore (", Game.Outputs(log, "show PanelStore")[0]);
         Assert.Contains("HintDown (", Game.Outputs(log, "show Hint")[0]);
+        Assert.Equal(2, Game.Output(log, "swipe 520 720 0 -200").Split("MOVE MONSTER").Length);
         Assert.Contains("[anim] Stars: 3star", log);
         Assert.Contains("i\thints\t0\n", Game.After(log, "prefs"));
         Assert.Contains("PanelStore (360,640)", Game.Outputs(log, "show PanelStore")[1]);

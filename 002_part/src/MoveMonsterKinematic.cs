@@ -411,7 +411,8 @@ public class MoveMonsterKinematic : MonoBehaviour {
 
                 // With hints shown, a swipe moves the creature only if it matches the hinted
                 // direction. Otherwise the sound, kick effect and trail coroutine still start, but
-                // the creature does not move.
+                // the creature does not move. Else-if: the last hint ends the hints, and the swipe
+                // that followed it must not move the creature a second time.
                 if (DicasController.instance.showDicas && DicasController.instance.GetDicaDirection() == Vector2.down) {
                     DicasController.instance.NextDica();
                     goDown = true;
@@ -420,7 +421,7 @@ public class MoveMonsterKinematic : MonoBehaviour {
                     gameController.AddGameMovement();
                 }
 
-                if(!DicasController.instance.showDicas) {
+                else if(!DicasController.instance.showDicas) {
                     goDown = true;
                     moving = true;
                     MoveMonster(Vector2.down, pos);
@@ -462,7 +463,7 @@ public class MoveMonsterKinematic : MonoBehaviour {
                     gameController.AddGameMovement();
                 }
 
-                if (!DicasController.instance.showDicas) {
+                else if (!DicasController.instance.showDicas) {
                     goUp = true;
                     moving = true;
                     MoveMonster(Vector2.up, pos);
@@ -503,7 +504,7 @@ public class MoveMonsterKinematic : MonoBehaviour {
                     gameController.AddGameMovement();
                 }
 
-                if (!DicasController.instance.showDicas) {
+                else if (!DicasController.instance.showDicas) {
                     goLeft = true;
                     moving = true;
                     MoveMonster(Vector2.left, pos);
@@ -543,7 +544,7 @@ public class MoveMonsterKinematic : MonoBehaviour {
                     gameController.AddGameMovement();
                 }
 
-                if (!DicasController.instance.showDicas) {
+                else if (!DicasController.instance.showDicas) {
                     goRight = true;
                     moving = true;
                     MoveMonster(Vector2.right, pos);
