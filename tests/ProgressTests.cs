@@ -36,12 +36,12 @@ public class ProgressTests
         Assert.Contains("Challenge1 (360,2350) [off]", g.Play("click BtnPlay", "show Challenge1"));
     }
 
-    // Rule: paying 2000 coins skips the challenge from either button; short of coins the map's button does nothing.
+    // Rule: paying 2000 coins skips the challenge from either button; short of coins neither button does anything.
     [Fact]
     public void ChallengeBoughtWithCoins()
     {
         foreach (var (button, coins, left, skipped) in new[] { ("BtnChallengeBuy", 200, "200", false),
-            ("BtnChallengeBuy", 2500, "500", true), ("BtnBuyChallenge", 2500, "500", true) })
+            ("BtnChallengeBuy", 2500, "500", true), ("BtnBuyChallenge", 200, "200", false), ("BtnBuyChallenge", 2500, "500", true) })
         {
             var g = new Game();
             g.Save(AtChallenge1);
@@ -147,12 +147,15 @@ public class ProgressTests
         Assert.Contains("TimeNewSpin (600,1230) \"SPIN!\"", s[10]);
     }
 
-    // Rule: the roulette countdown runs while the game is closed and shows hours above one hour.
+    // Rule: the roulette countdown runs while the game is closed and shows hours from one hour on.
     [Fact]
     public void RouletteCountdownAcrossRestart()
     {
         var g = new Game();
         g.Save("i\tTimeNewRoulette\t7325", Ago(3600));
         Assert.Matches("TimeNewSpin \\(600,1230\\) \"1:0[12]:\\d\\d\"", g.Play("click BtnPlay", "show TimeNewSpin"));
+        g = new Game();
+        g.Save("i\tTimeNewRoulette\t3602");
+        Assert.Contains("TimeNewSpin (600,1230) \"1:00:00\"", g.Play("click BtnPlay", "show TimeNewSpin"));
     }
 }

@@ -79,17 +79,18 @@ public class SoundAndServicesTests
         Assert.DoesNotContain("[social] score", log);
     }
 
-    // Job 20: restarting, exiting and completing a level send their events with level, lives, stars and time.
+    // Job 20: restarting, exiting and completing a level send their events with level, lives, stars and time (the win panel's).
     [Fact]
     public void AnalyticsLevelRestartedExitedAndCompletedEvents()
     {
         string log = new Game().Play("click BtnPlay", "wait 1", "click Level1", "click BtnLevelPlay", "wait 1",
             "click BtnTutorialClose", "wait 2", "click BtnRestart", "wait 1", "click BtnPause", "click BtnExit",
             "click BtnExitConfirm", "wait 1", "click Level1", "click BtnLevelPlay", "wait 1", "swipe 200 720 200 0",
-            "wait 1", "swipe 520 720 0 -200", "wait 3");
+            "wait 1", "swipe 520 720 0 -200", "wait 3", "show LevelTime");
         Assert.Matches(@"\[analytics\] RestartLevel Level=Level\d+ Lives=4 Time=[1-9]\d*\n", Game.Output(log, "click BtnRestart"));
         Assert.Matches(@"\[analytics\] ExitLevel Level=Level\d+ Lives=3 Time=\d+\n", Game.Output(log, "click BtnExitConfirm"));
-        Assert.Matches(@"\[analytics\] LevelCompleted Level=Level\d+ Stars=3 Time=\d+\n", Game.Output(log, "wait 3"));
+        int seconds = int.Parse(Regex.Match(Game.Output(log, "show LevelTime"), "\"00:(\\d\\d)\"").Groups[1].Value);
+        Assert.Matches(@"\[analytics\] LevelCompleted Level=Level\d+ Stars=3 Time=" + seconds + "\n", Game.Output(log, "wait 3"));
     }
 
     // Job 21: the top panel shows on the map only; leaving the map clears its plus-button handlers.

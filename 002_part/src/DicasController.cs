@@ -60,17 +60,26 @@ public class DicasController : MonoBehaviour {
         }
     }
 
+    /// <summary>
+    /// After the last step: no direction, so no swipe matches it until the hints end.
+    /// </summary>
     public Vector2 GetDicaDirection () {
-        return directions[DirectionIndex()];
+        int index = DirectionIndex();
+        return index < 0 ? Vector2.zero : directions[index];
     }
 
+    /// <summary>
+    /// The last step leaves showDicas on until Update: the mover that called this is still in its
+    /// swipe, and would move the monster again if the hints ended now.
+    /// </summary>
     public void NextDica () {
         step++;
-
-        if (step >= solution.Length)
-            showDicas = false;
-
         ShowDirection();
+    }
+
+    void Update () {
+        if (showDicas && step >= solution.Length)
+            showDicas = false;
     }
 
     public void ShowPanelDica1 () {
@@ -89,7 +98,7 @@ public class DicasController : MonoBehaviour {
     }
 
     int DirectionIndex () {
-        return System.Array.IndexOf(directionNames, solution[step].Trim().ToLower());
+        return step < solution.Length ? System.Array.IndexOf(directionNames, solution[step].Trim().ToLower()) : -1;
     }
 
     void ShowDirection () {
@@ -99,7 +108,7 @@ public class DicasController : MonoBehaviour {
             arrows[i].SetActive(i == index);
         }
 
-        if (showDicas) {
+        if (index >= 0) {
             Debug.Log("Hint: " + directionNames[index]);
         }
     }

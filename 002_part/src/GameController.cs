@@ -238,13 +238,16 @@ public class GameController : MonoBehaviour {
             ShowStars(starts);
 
             // starts is 1 to 3 here, so levelPoints needs at least three entries.
-            int pointsToadd = LevelManager.instance.FinishedLoadedLevel((int)GetGameTime(), starts, levelPoints[starts - 1]);
+            // Read before FinishedLoadedLevel moves progress on, which changes what GetGameTime reads.
+            int seconds = (int)GetGameTime();
+
+            int pointsToadd = LevelManager.instance.FinishedLoadedLevel(seconds, starts, levelPoints[starts - 1]);
 
             guiLevelPoints.GetComponent<Text>().text = "+" + pointsToadd;
 
             sg.openedLastLevel = false;
 
-            GoofyAnalytics.instance.LevelCompleteEvent(LevelManager.instance.CurrentLevel(), starts, (int)GetGameTime());
+            GoofyAnalytics.instance.LevelCompleteEvent(LevelManager.instance.CurrentLevel(), starts, seconds);
 
             SocialController.instance.PostLevel(LevelManager.instance.CurrentLevel());
 

@@ -23,8 +23,8 @@ public class GuiRoulette : MonoBehaviour {
 
 	private void UpdateGui() {
 		var time = TimeSpan.FromSeconds(SaveGame.instance.timeNewRoulette);
-		// Hours appear only above one hour, for example 3725 seconds shows "1:02:05".
-		if (SaveGame.instance.timeNewRoulette > 3600) {
+		// Hours appear from one hour on, for example 3725 seconds shows "1:02:05".
+		if (SaveGame.instance.timeNewRoulette >= 3600) {
 			textTimeToNewSpin.text = time.Hours.ToString("#0") + ":" + time.Minutes.ToString("00") + ":" + time.Seconds.ToString("00");
 		} else {
 			textTimeToNewSpin.text = time.Minutes.ToString("00") + ":" + time.Seconds.ToString("00");

@@ -411,8 +411,7 @@ public class MoveMonsterKinematic : MonoBehaviour {
 
                 // With hints shown, a swipe moves the creature only if it matches the hinted
                 // direction. Otherwise the sound, kick effect and trail coroutine still start, but
-                // the creature does not move. Else-if: the last hint ends the hints, and the swipe
-                // that followed it must not move the creature a second time.
+                // the creature does not move.
                 if (DicasController.instance.showDicas && DicasController.instance.GetDicaDirection() == Vector2.down) {
                     DicasController.instance.NextDica();
                     goDown = true;
@@ -421,7 +420,7 @@ public class MoveMonsterKinematic : MonoBehaviour {
                     gameController.AddGameMovement();
                 }
 
-                else if(!DicasController.instance.showDicas) {
+                if(!DicasController.instance.showDicas) {
                     goDown = true;
                     moving = true;
                     MoveMonster(Vector2.down, pos);
@@ -463,7 +462,7 @@ public class MoveMonsterKinematic : MonoBehaviour {
                     gameController.AddGameMovement();
                 }
 
-                else if (!DicasController.instance.showDicas) {
+                if (!DicasController.instance.showDicas) {
                     goUp = true;
                     moving = true;
                     MoveMonster(Vector2.up, pos);
@@ -504,7 +503,7 @@ public class MoveMonsterKinematic : MonoBehaviour {
                     gameController.AddGameMovement();
                 }
 
-                else if (!DicasController.instance.showDicas) {
+                if (!DicasController.instance.showDicas) {
                     goLeft = true;
                     moving = true;
                     MoveMonster(Vector2.left, pos);
@@ -544,7 +543,7 @@ public class MoveMonsterKinematic : MonoBehaviour {
                     gameController.AddGameMovement();
                 }
 
-                else if (!DicasController.instance.showDicas) {
+                if (!DicasController.instance.showDicas) {
                     goRight = true;
                     moving = true;
                     MoveMonster(Vector2.right, pos);

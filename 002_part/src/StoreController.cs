@@ -81,10 +81,12 @@ public class StoreController : MonoBehaviour
 
     public void BuyChallenge()
     {
-        LevelManager.instance.PurchaseChallenge();
-        // The challenge is marked purchased, then 2000 coins are deducted without checking the
-        // balance here.
-        gc.UpdateCoins(-2000);
+        // Nothing happens when coins are short.
+        if (GoofyStore.instance.Coins.amount >= 2000)
+        {
+            LevelManager.instance.PurchaseChallenge();
+            gc.UpdateCoins(-2000);
+        }
     }
 
     public void GiveLives() {        
