@@ -58,7 +58,7 @@ public class MapAndEffectsTests
         Assert.Contains("Trail(Clone) (520,800)", log);
     }
 
-    // Rule: a level's step is world * 21 + level, so a world's challenge step keeps the next world shut and skips the next-level window; then the next world opens.
+    // Rule: a level's step is world * 21 + level, so a world's challenge step keeps the next world shut and skips the next-level window.
     [Fact]
     public void Rule_StepsOpenLevelsAcrossWorlds()
     {
@@ -68,11 +68,5 @@ public class MapAndEffectsTests
         Assert.Contains("Level20 (550,2240) [on]", log);
         Assert.Contains("Level21 (160,2460) [off]", log);
         Assert.DoesNotContain("PanelLevel (", log);
-
-        g.Save("i\tCurrentStep\t21", "i\tCurrentWorld\t1", "s\tPreviousScene\tCompletedLevel");
-        log = g.PlayScene("Map", "wait 3", "show Level2", "show LevelName");
-        Assert.Contains("Level21 (160,2460) [on]", log);
-        Assert.Contains("Level22 (290,2570) [off]", log);
-        Assert.Contains("LevelName (360,960) \"Level 21\"", log);
     }
 }

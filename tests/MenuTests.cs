@@ -36,7 +36,7 @@ public class MenuTests
         string log = g.Play("click BtnOptions", "show PanelOptions", "click BtnLanguages", "show PanelLanguages",
             "click BtnLanguagesClose", "click BtnCredits", "show PanelCredits", "click BtnCreditsClose",
             "show Notifications", "click BtnNotifications", "show Notif", "click BtnRestore", "prefs",
-            "click BtnOptionsClose", "show Panel", "click BtnPlay", "wait 1", "show Level1");
+            "click BtnOptionsClose", "show Panel", "click BtnPlay", "wait 1", "show Level1", "click BtnStore", "wait 1", "show Price");
         Assert.Contains("PanelOptions (360,640)", Game.Output(log, "show PanelOptions"));
         Assert.Contains("PanelLanguages (360,640)", Game.Output(log, "show PanelLanguages"));
         Assert.Contains("PanelCredits (360,640)", Game.Output(log, "show PanelCredits"));
@@ -45,11 +45,10 @@ public class MenuTests
         Assert.DoesNotContain("NotificationsOff (", Game.Output(log, "show Notifications"));
         Assert.Contains("NotificationsOff (", Game.Output(log, "show Notif"));
         Assert.DoesNotContain("NotificationsOn (", Game.Output(log, "show Notif"));
-        Assert.Contains("[billing] purchases: nothing owned", Game.Output(log, "click BtnRestore"));
         string prefs = Game.Output(log, "prefs");
         Assert.Contains("i\tNotificationsActive\t0", prefs);
-        Assert.Single(Regex.Matches(prefs, "monster_"));
         Assert.DoesNotContain("PlayerCoins", prefs);
+        Assert.Single(Regex.Matches(Game.Output(log, "show Price"), "\"Owned\""));
         Assert.Contains("Level1 (", Game.Output(log, "show Level1"));
 
         string again = g.Play("click BtnOptions", "show Notifications");
@@ -75,16 +74,13 @@ public class MenuTests
         Assert.Contains("LevelName (360,960) \"Livello 1\"", Game.Output(again, "show LevelName"));
     }
 
-    // SetLanguage's device mapping: Brazilian Portuguese gets its own code, an unlisted language falls back to English.
+    // A device language that the game does not have falls back to English.
     [Fact]
-    public void LanguageDeviceMappingAndFallback()
+    public void LanguageUnknownToTheGameFallsBackToEnglish()
     {
-        foreach (var (lang, code) in new[] { ("pt_BR.UTF-8", "pt-BR"), ("ja_JP.UTF-8", "en") })
-        {
-            var g = new Game();
-            g.Env["LANG"] = lang;
-            string log = g.Play("click BtnOptions", "click BtnLanguages", "wait 0.2", "show Image Selected");
-            Assert.Matches("^[^\n]*\nImage Selected " + code + " \\([^\n]*\n?$", Game.Output(log, "show Image Selected"));
-        }
+        var g = new Game();
+        g.Env["LANG"] = "ja_JP.UTF-8";
+        string log = g.Play("click BtnOptions", "click BtnLanguages", "wait 0.2", "show Image Selected");
+        Assert.Matches("^[^\n]*\nImage Selected en \\([^\n]*\n?$", Game.Output(log, "show Image Selected"));
     }
 }

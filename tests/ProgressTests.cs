@@ -18,7 +18,7 @@ public class ProgressTests
         Assert.DoesNotContain("ChallengeMarker1", s[12]);
     }
 
-    // Rule: the button stays shut before the world is completed; the last challenge level opens the next world.
+    // Rule: the button stays shut before the world is completed; the last challenge level opens the next world, whose first level is won.
     [Fact]
     public void ChallengeLastLevelOpensNextWorld()
     {
@@ -27,12 +27,14 @@ public class ProgressTests
         g.Save(AtChallenge1);
         g.Save("i\tCurrentChaLevelCHA01\t3");
         var log = g.Play("click BtnPlay", "wait 1", "click Challenge1", "click BtnChallengePlay", "wait 1",
-            "swipe 200 720 0 -150", "wait 1", "swipe 200 560 150 0", "wait 4", "show L", "prefs");
+            "swipe 200 720 0 -150", "wait 1", "swipe 200 560 150 0", "wait 4", "show L", "prefs",
+            "click BtnLevelPlay", "wait 1", "swipe 320 640 200 0", "wait 2", "show LevelPoints");
         Assert.Contains("Challenge completed CHA01", log);
         Assert.Contains("Level21 (160,2460) [on]", log);
         Assert.Contains("Level22 (290,2570) [off]", log);
         Assert.Contains("LevelName (360,960) \"Level 21\"", log);
-        Assert.Contains("i\tCurrentWorld\t1", Game.After(log, "prefs"));
+        Assert.Contains("i\tCurrentWorld\t1", Game.Output(log, "prefs"));
+        Assert.Contains("LevelPoints (360,680) \"+300\"", Game.Output(log, "show LevelPoints"));
         Assert.Contains("Challenge1 (360,2350) [off]", g.Play("click BtnPlay", "show Challenge1"));
     }
 
@@ -138,11 +140,11 @@ public class ProgressTests
     {
         var g = new Game();
         g.Save("i\tTimeNewRoulette\t3");
-        var s = g.Play("click BtnPlay", "wait 0.5", "show TimeNewSpin", "click BtnSpin", "show PanelRoulette", "click BtnRouletteClose",
+        var s = g.Play("click BtnPlay", "wait 0.5", "show TimeNewSpin", "click BtnSpin", "show Roulette", "click BtnRouletteClose",
             "click BtnSpin", "show PanelVideoRoulette", "wait 3", "show TimeNewSpin").Split("\n> ");
         Assert.Matches("TimeNewSpin \\(600,1230\\) \"00:0[12]\"", s[3]);
         Assert.Contains("PanelRoulette (360,640)", s[5]);
-        Assert.DoesNotContain("PanelVideoRoulette", s[5]);
+        Assert.DoesNotContain("PanelVideoRoulette (", s[5]);
         Assert.Contains("PanelVideoRoulette (360,640)", s[8]);
         Assert.Contains("TimeNewSpin (600,1230) \"SPIN!\"", s[10]);
     }
