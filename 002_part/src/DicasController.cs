@@ -30,7 +30,7 @@ public class DicasController : MonoBehaviour {
     /// <summary>
     /// Called when the level's map has loaded.
     /// </summary>
-    public void Init () {
+    public void Init() {
         XmlDocument map = new XmlDocument();
         map.LoadXml(GameController.instance.TMComponent.MapTMX.text);
 
@@ -45,7 +45,7 @@ public class DicasController : MonoBehaviour {
     /// <summary>
     /// The hint button: spends one hint and shows the next swipe; with none left, opens the store.
     /// </summary>
-    public void ShowDica () {
+    public void ShowDica() {
         if (showDicas || step >= solution.Length)
             return;
 
@@ -63,7 +63,7 @@ public class DicasController : MonoBehaviour {
     /// <summary>
     /// After the last step: no direction, so no swipe matches it until the hints end.
     /// </summary>
-    public Vector2 GetDicaDirection () {
+    public Vector2 GetDicaDirection() {
         int index = DirectionIndex();
         return index < 0 ? Vector2.zero : directions[index];
     }
@@ -72,7 +72,7 @@ public class DicasController : MonoBehaviour {
     /// The last step leaves showDicas on until Update: the mover that called this is still in its
     /// swipe, and would move the monster again if the hints ended now.
     /// </summary>
-    public void NextDica () {
+    public void NextDica() {
         step++;
         ShowDirection();
     }
@@ -82,14 +82,14 @@ public class DicasController : MonoBehaviour {
             showDicas = false;
     }
 
-    public void ShowPanelDica1 () {
+    public void ShowPanelDica1() {
         panelDica1.SetActive(true);
     }
 
     /// <summary>
     /// After the tutorial goo is placed: the hints start at the first step, free.
     /// </summary>
-    public void FirstDica () {
+    public void FirstDica() {
         panelDica1.SetActive(false);
 
         step = 0;
@@ -97,11 +97,11 @@ public class DicasController : MonoBehaviour {
         ShowDirection();
     }
 
-    int DirectionIndex () {
+    int DirectionIndex() {
         return step < solution.Length ? System.Array.IndexOf(directionNames, solution[step].Trim().ToLower()) : -1;
     }
 
-    void ShowDirection () {
+    void ShowDirection() {
         int index = showDicas ? DirectionIndex() : -1;
 
         for (int i = 0; i < arrows.Length; i++) {

@@ -7,7 +7,7 @@ public class FeedbackTile : MonoBehaviour {
 
     public GameObject mainSprite;
 
-    public void EnterTile () {
+    public void EnterTile() {
         GetComponent<Animator>().SetTrigger("break");
     }
 }

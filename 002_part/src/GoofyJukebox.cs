@@ -33,21 +33,21 @@ public class GoofyJukebox : MonoBehaviour {
         source = GetComponent<AudioSource>();
     }
 
-    public void Play (AudioClip clip) {
+    public void Play(AudioClip clip) {
         if (!mute) {
             source.PlayOneShot(clip);
         }
     }
 
-    public void SetMute (bool isMute) {
+    public void SetMute(bool isMute) {
         mute = isMute;
     }
 
-    public void SwitchMute () {
+    public void SwitchMute() {
         mute = !mute;
     }
 
-    public bool IsMute () {
+    public bool IsMute() {
         return mute;
     }
 }

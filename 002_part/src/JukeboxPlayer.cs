@@ -16,26 +16,26 @@ public class JukeboxPlayer : MonoBehaviour {
     }
 
     // Fades are not done: the music starts and stops at once.
-    public void Play (string player, string clipName, bool loop, float fade, GameObject caller) {
+    public void Play(string player, string clipName, bool loop, float fade, GameObject caller) {
         AudioSource source = GetPlayer(player);
         source.clip = Resources.Load<AudioClip>("Music/" + clipName);
         source.loop = loop;
         source.Play();
     }
 
-    public void Stop (string player, float fade, GameObject caller) {
+    public void Stop(string player, float fade, GameObject caller) {
         GetPlayer(player).Stop();
     }
 
-    public void SetPlayerMute (string player, bool mute) {
+    public void SetPlayerMute(string player, bool mute) {
         GetPlayer(player).mute = mute;
     }
 
-    public bool GetPlayerMute (string player) {
+    public bool GetPlayerMute(string player) {
         return GetPlayer(player).mute;
     }
 
-    AudioSource GetPlayer (string player) {
+    AudioSource GetPlayer(string player) {
         Transform child = transform.Find(player);
         if (child == null) {
             child = new GameObject(player).transform;

@@ -16,7 +16,7 @@ public class KickEffect : MonoBehaviour {
         anim = GetComponent<Animator>();
     }
 
-    public void PlayKickEffect (Vector3 position, string direction) {
+    public void PlayKickEffect(Vector3 position, string direction) {
         transform.position = position;
         anim.SetTrigger(direction);
     }

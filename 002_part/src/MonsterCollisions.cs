@@ -5,14 +5,14 @@ using UnityEngine;
 /// </summary>
 public class MonsterCollisions : MonoBehaviour {
 
-    public bool IsOnHole () {
+    public bool IsOnHole() {
         // Holes are on the Special layer; a zero-length ray is a point test under the monster.
         RaycastHit2D hit = Physics2D.Raycast(transform.position, Vector2.zero, Mathf.Infinity, LayerMask.GetMask("Special"));
 
         return hit && hit.collider.CompareTag("Hole");
     }
 
-    public void OnMonsterStopMoving () {
+    public void OnMonsterStopMoving() {
         transform.parent.GetComponent<Animator>().SetTrigger("fall");
     }
 }

@@ -21,7 +21,7 @@ public class MonsterSwipeHandler : MonoBehaviour {
         LeanTouch.OnFingerSwipe -= OnFingerSwipe;
     }
 
-    void OnFingerSwipe (LeanFinger finger) {
+    void OnFingerSwipe(LeanFinger finger) {
         // A zero-length ray is a point test where the swipe started.
         Vector2 start = Camera.main.ScreenToWorldPoint(finger.StartScreenPosition);
         RaycastHit2D hit = Physics2D.Raycast(start, Vector2.zero, Mathf.Infinity, LayerMask.GetMask("SwipeArea"));

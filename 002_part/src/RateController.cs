@@ -17,7 +17,7 @@ public class RateController : MonoBehaviour {
         panelRate.SetActive(false);
     }
 
-    public void ShowRate (int occasion) {
+    public void ShowRate(int occasion) {
         string key = "RateAsked" + occasion;
         if (PlayerPrefs.GetInt(key, 0) == 1) {
             return;

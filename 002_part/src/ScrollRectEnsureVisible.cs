@@ -10,7 +10,7 @@ public class ScrollRectEnsureVisible : MonoBehaviour {
     public RectTransform content;
     public Image centerMonsterMainImage;
 
-    public void CenterOnItem (RectTransform item) {
+    public void CenterOnItem(RectTransform item) {
         float offset = Screen.width / 2 - item.position.x;
         content.position = content.position + new Vector3(offset, 0f, 0f);
     }

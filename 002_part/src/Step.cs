@@ -8,7 +8,7 @@ public class Step : MonoBehaviour {
 
     public int step;
 
-    public bool Arrived () {
+    public bool Arrived() {
         return LevelManager.instance.currentStep >= step;
     }
 }

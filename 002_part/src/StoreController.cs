@@ -22,9 +22,7 @@ public class StoreController : MonoBehaviour
         panelStore.SetActive(false);
         
         sg = SaveGame.instance;
-        gl = PanelTop.Instance.GuiLifes;
         gc = PanelTop.Instance.GuiCoins;
-        gr = PanelTop.Instance.GuiRoulette;
     }
 
     public void OpenStoreWindow()

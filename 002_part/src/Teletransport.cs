@@ -7,11 +7,11 @@ public class Teletransport : MonoBehaviour {
 
     public GameObject light;
 
-    public void EnableLight () {
+    public void EnableLight() {
         light.SetActive(true);
     }
 
-    public void DisableLight () {
+    public void DisableLight() {
         light.SetActive(false);
     }
 }

@@ -10,9 +10,6 @@ public class TutorialController : MonoBehaviour {
 
     public static TutorialController Instance {
         get {
-            if (_Instance == null) {
-                _Instance = FindObjectOfType<TutorialController>();
-            }
             return _Instance;
         }
     }
@@ -30,11 +27,11 @@ public class TutorialController : MonoBehaviour {
         }
     }
 
-    public bool HasPastTutorial (int level) {
+    public bool HasPastTutorial(int level) {
         return Panel(level) != null && PlayerPrefs.GetInt("Tutorial" + level) == 1;
     }
 
-    public void Open (bool show) {
+    public void Open(bool show) {
         GameObject panel = Panel(LevelManager.instance.LevelToLoad());
 
         if (panel != null) {
@@ -45,7 +42,7 @@ public class TutorialController : MonoBehaviour {
     /// <summary>
     /// The panel's close button: the tutorial is passed and the help button shows.
     /// </summary>
-    public void Close () {
+    public void Close() {
         Open(false);
 
         PlayerPrefs.SetInt("Tutorial" + LevelManager.instance.LevelToLoad(), 1);
@@ -54,7 +51,7 @@ public class TutorialController : MonoBehaviour {
         GameController.instance.HelpButton.SetActive(true);
     }
 
-    GameObject Panel (int level) {
+    GameObject Panel(int level) {
         if (level < tutorials.Length) {
             return tutorials[level];
         }
