@@ -21,7 +21,7 @@ namespace UnityEngine
         static int templateDepth, buildDepth, waking, pendingLoad = -1;
         static bool inFrame, loading;
         static readonly List<Component> pendingWake = new List<Component>();
-        static readonly List<KeyValuePair<Object, double>> doomed = new List<KeyValuePair<Object, double>>();
+        static readonly List<GameObject> doomed = new List<GameObject>();
         static readonly List<Invocation> invokes = new List<Invocation>();
         static readonly List<Coroutine> coroutines = new List<Coroutine>();
         static Dictionary<long, Collider2D[]> contacts = new Dictionary<long, Collider2D[]>();
@@ -228,14 +228,14 @@ namespace UnityEngine
             Console.Error.WriteLine(e);
         }
 
-        internal static void SendMessage(GameObject go, string name, object arg, bool hasArg)
+        internal static void SendMessage(GameObject go, string name, object arg)
         {
             if (!go.activeInHierarchy)
                 return;
             bool received = false;
             foreach (Component c in go.components.ToArray())
                 if (c is MonoBehaviour && !c.IsDestroyed())
-                    received |= Send((MonoBehaviour)c, name, arg, hasArg);
+                    received |= Send((MonoBehaviour)c, name, arg, true);
             if (!received)
                 Debug.LogError("SendMessage " + name + " has no receiver!");
         }
@@ -338,7 +338,7 @@ namespace UnityEngine
 
         // ---- instantiate and destroy ----
 
-        internal static Object Instantiate(Object original, Vector3? position, Quaternion? rotation)
+        internal static Object Instantiate(Object original, Vector3 position)
         {
             GameObject source = original is Component ? ((Component)original).gameObject : original as GameObject;
             if (source == null)
@@ -346,8 +346,7 @@ namespace UnityEngine
             Dictionary<Object, Object> map = new Dictionary<Object, Object>(ReferenceEqualityComparer.Instance);
             GameObject copy = Clone(source, map, MakingTemplate);
             copy.objName = source.objName + "(Clone)";
-            copy.transform.position = position ?? source.transform.position;
-            copy.transform.rotation = rotation ?? source.transform.rotation;
+            copy.transform.position = position;
             foreach (KeyValuePair<Object, Object> pair in map)
                 if (pair.Value is Component && !(pair.Value is Transform))
                     CopyFields((Component)pair.Key, (Component)pair.Value, map);
@@ -370,7 +369,6 @@ namespace UnityEngine
                 {
                     go.AttachTransform((Transform)k);
                     ((Transform)k).localPosition = ((Transform)c).localPosition;
-                    ((Transform)k).rotation = ((Transform)c).rotation;
                     continue;
                 }
                 k.go = go;
@@ -390,7 +388,7 @@ namespace UnityEngine
         static readonly Type[] coreTypes = { typeof(Object), typeof(Component), typeof(Behaviour), typeof(MonoBehaviour), typeof(Transform) };
 
         // Unity's rule: public or [SerializeField] fields are copied (references into the copied hierarchy
-        // remapped, arrays and lists copied); the rest keep the values a new instance has.
+        // remapped, arrays copied); the rest keep the values a new instance has.
         static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
         {
             for (Type t = from.GetType(); Array.IndexOf(coreTypes, t) < 0; t = t.BaseType)
@@ -406,13 +404,6 @@ namespace UnityEngine
                             a.SetValue(Remap(a.GetValue(i), map), i);
                         f.SetValue(to, a);
                     }
-                    else if (v is IList && v.GetType().IsGenericType && v.GetType().GetGenericTypeDefinition() == typeof(List<>))
-                    {
-                        IList list = (IList)Activator.CreateInstance(v.GetType());
-                        foreach (object e in (IList)v)
-                            list.Add(Remap(e, map));
-                        f.SetValue(to, list);
-                    }
                     else if (v == null || v is Object || v is string || f.FieldType.IsValueType || v.GetType().IsDefined(typeof(SerializableAttribute), false))
                         f.SetValue(to, Remap(v, map));
                 }
@@ -424,47 +415,25 @@ namespace UnityEngine
             return v is Object && map.TryGetValue((Object)v, out copy) ? copy : v;
         }
 
-        internal static void Destroy(Object obj, float t)
+        internal static void Destroy(GameObject obj)
         {
             if (obj == null)
                 return;
-            doomed.Add(new KeyValuePair<Object, double>(obj, time + t));
+            doomed.Add(obj);
             Settle();
         }
 
         static void FlushDestroys()
         {
-            foreach (KeyValuePair<Object, double> d in doomed.ToArray())
-                if (d.Value <= time + 1e-6)
-                {
-                    doomed.Remove(d);
-                    DestroyNow(d.Key);
-                }
+            foreach (GameObject go in doomed.ToArray())
+            {
+                doomed.Remove(go);
+                DestroyNow(go);
+            }
         }
 
-        static void DestroyNow(Object obj)
+        static void DestroyNow(GameObject root)
         {
-            GameObject root = obj as GameObject;
-            if (obj is Transform)
-                return;
-            if (obj is Component)
-            {
-                Component c = (Component)obj;
-                if (c.IsDestroyed())
-                    return;
-                if (c.go.activeInHierarchy)
-                    Disable(c as Behaviour);
-                if (c is MonoBehaviour && ((MonoBehaviour)c).awake)
-                    Send((MonoBehaviour)c, "OnDestroy", null, false);
-                c.destroyed = true;
-                c.go.components.Remove(c);
-                return;
-            }
-            if (root == null)
-            {
-                obj.destroyed = true;
-                return;
-            }
             if (root.destroyed || root.dying)
                 return;
             List<Component> all = new List<Component>(), active = new List<Component>();
@@ -546,13 +515,6 @@ namespace UnityEngine
             invokes.Add(inv);
         }
 
-        internal static void CancelInvoke(MonoBehaviour mb, string method)
-        {
-            foreach (Invocation inv in invokes)
-                if (inv.owner == mb && (method == null || inv.method == method))
-                    inv.done = true;
-        }
-
         // Invokes go on while the script is disabled, not while its object is inactive.
         static void RunInvokes()
         {
@@ -587,59 +549,30 @@ namespace UnityEngine
             Coroutine co = new Coroutine();
             co.owner = mb;
             co.routine = routine;
-            co.stack.Add(routine);
             coroutines.Add(co);
             Advance(co);
             return co;
         }
 
-        internal static void StopCoroutines(MonoBehaviour mb, IEnumerator routine)
-        {
-            foreach (Coroutine co in coroutines)
-                if (co.owner == mb && (routine == null || co.routine == routine))
-                    co.done = true;
-        }
-
-        // Runs the coroutine to its next yield: null = next frame, WaitForSeconds, a nested IEnumerator or Coroutine.
+        // Runs the coroutine to its next yield: null = next frame, or WaitForSeconds.
         static void Advance(Coroutine co)
         {
-            while (!co.done)
+            bool more;
+            try { more = co.routine.MoveNext(); }
+            catch (Exception e)
             {
-                if (co.stack.Count == 0)
-                {
-                    co.done = true;
-                    return;
-                }
-                IEnumerator top = co.stack[co.stack.Count - 1];
-                bool more;
-                try { more = top.MoveNext(); }
-                catch (Exception e)
-                {
-                    string n = top.GetType().Name;
-                    int end = n.IndexOf('>');
-                    Report(co.owner.GetType().Name + "." + (n.StartsWith("<") && end > 0 ? n.Substring(1, end - 1) : n), e);
-                    co.done = true;
-                    return;
-                }
-                if (!more)
-                {
-                    co.stack.RemoveAt(co.stack.Count - 1);
-                    continue;
-                }
-                object y = top.Current;
-                if (y is IEnumerator)
-                {
-                    co.stack.Add((IEnumerator)y);
-                    continue;
-                }
-                if (y is Coroutine)
-                    co.waitFor = (Coroutine)y;
-                else if (y is WaitForSeconds)
-                    co.resumeTime = time + ((WaitForSeconds)y).seconds;
-                else
-                    co.resumeFrame = frame + 1;
+                string n = co.routine.GetType().Name;
+                int end = n.IndexOf('>');
+                Report(co.owner.GetType().Name + "." + (n.StartsWith("<") && end > 0 ? n.Substring(1, end - 1) : n), e);
+                co.done = true;
                 return;
             }
+            if (!more)
+                co.done = true;
+            else if (co.routine.Current is WaitForSeconds)
+                co.resumeTime = time + ((WaitForSeconds)co.routine.Current).seconds;
+            else
+                co.resumeFrame = frame + 1;
         }
 
         static void RunCoroutines()
@@ -653,13 +586,7 @@ namespace UnityEngine
                     co.done = true;
                     continue;
                 }
-                if (co.waitFor != null)
-                {
-                    if (!co.waitFor.done)
-                        continue;
-                    co.waitFor = null;
-                }
-                else if (frame < co.resumeFrame || co.resumeTime > time + 1e-6)
+                if (frame < co.resumeFrame || co.resumeTime > time + 1e-6)
                     continue;
                 Advance(co);
             }

@@ -32,19 +32,13 @@ namespace UnityEngine
         public override int GetHashCode() { return id; }
         public override string ToString() { return name + " (" + GetType().FullName + ")"; }
 
-        public static Object Instantiate(Object original) { return Engine.Instantiate(original, null, null); }
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return Engine.Instantiate(original, position, rotation);
-        }
-        public static T Instantiate<T>(T original) where T : Object { return (T)Engine.Instantiate(original, null, null); }
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            return (T)Engine.Instantiate(original, position, rotation);
+            return (T)Engine.Instantiate(original, position);
         }
 
-        // Takes effect at the end of the frame (after t seconds if given).
-        public static void Destroy(Object obj, float t = 0f) { Engine.Destroy(obj, t); }
+        // Takes effect at the end of the frame (the game destroys GameObjects only).
+        public static void Destroy(Object obj) { Engine.Destroy((GameObject)obj); }
 
         public static void DontDestroyOnLoad(Object target)
         {
@@ -79,7 +73,6 @@ namespace UnityEngine
         public string tag = "Untagged";
         public int layer;
 
-        public GameObject() : this("New Game Object") { }
         public GameObject(string name)
         {
             objName = name;
@@ -131,8 +124,6 @@ namespace UnityEngine
                 Engine.Deactivate(this);
         }
 
-        public bool CompareTag(string value) { return tag == value; }
-
         public T AddComponent<T>() where T : Component { return (T)AddComponent(typeof(T)); }
         public Component AddComponent(Type type)
         {
@@ -160,14 +151,6 @@ namespace UnityEngine
                     return c;
             return null;
         }
-        public T[] GetComponents<T>()
-        {
-            List<T> found = new List<T>();
-            foreach (Component c in components)
-                if (!c.destroyed && c is T)
-                    found.Add((T)(object)c);
-            return found.ToArray();
-        }
         public T GetComponentInParent<T>()
         {
             for (Transform t = _transform; t != null; t = t.parent)
@@ -178,25 +161,8 @@ namespace UnityEngine
             }
             return default(T);
         }
-        // Depth first, on active objects only, as Unity.
-        public T GetComponentInChildren<T>()
-        {
-            if (!activeInHierarchy && !template)
-                return default(T);
-            T c = GetComponent<T>();
-            if (c != null)
-                return c;
-            foreach (Transform child in _transform.children)
-            {
-                c = child.gameObject.GetComponentInChildren<T>();
-                if (c != null)
-                    return c;
-            }
-            return default(T);
-        }
 
-        public void SendMessage(string methodName) { Engine.SendMessage(this, methodName, null, false); }
-        public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value, true); }
+        public void SendMessage(string methodName, object value) { Engine.SendMessage(this, methodName, value); }
 
         public static GameObject FindGameObjectWithTag(string tag)
         {
@@ -228,12 +194,7 @@ namespace UnityEngine
 
         public bool CompareTag(string value) { return go.tag == value; }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
-        public Component GetComponent(Type type) { return go.GetComponent(type); }
-        public T[] GetComponents<T>() { return go.GetComponents<T>(); }
         public T GetComponentInParent<T>() { return go.GetComponentInParent<T>(); }
-        public T GetComponentInChildren<T>() { return go.GetComponentInChildren<T>(); }
-        public void SendMessage(string methodName) { go.SendMessage(methodName); }
-        public void SendMessage(string methodName, object value) { go.SendMessage(methodName, value); }
     }
 
     public class Behaviour : Component
@@ -264,13 +225,9 @@ namespace UnityEngine
         {
             Engine.AddInvoke(this, methodName, time, repeatRate);
         }
-        public void CancelInvoke() { Engine.CancelInvoke(this, null); }
-        public void CancelInvoke(string methodName) { Engine.CancelInvoke(this, methodName); }
 
         public Coroutine StartCoroutine(IEnumerator routine) { return Engine.StartCoroutine(this, routine); }
         public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) { Engine.StopCoroutines(this, routine); }
-        public void StopAllCoroutines() { Engine.StopCoroutines(this, null); }
     }
 
     public class YieldInstruction { }
@@ -281,15 +238,13 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { this.seconds = seconds; }
     }
 
-    // A running coroutine: a stack of iterators (nested ones on top).
+    // A running coroutine: its iterator, which yields null (the next frame) or WaitForSeconds.
     public sealed class Coroutine : YieldInstruction
     {
         internal MonoBehaviour owner;
         internal IEnumerator routine;
-        internal readonly List<IEnumerator> stack = new List<IEnumerator>();
         internal bool done;
         internal int resumeFrame;
         internal double resumeTime;
-        internal Coroutine waitFor;
     }
 }
