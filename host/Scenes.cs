@@ -88,7 +88,6 @@ static class Scenes
         go.tag = "MainCamera";
         go.transform.position = new Vector3(0, 0, -10);
         UnityEngine.Camera cam = go.AddComponent<UnityEngine.Camera>();
-        cam.orthographic = true;
         cam.orthographicSize = 8;
     }
 

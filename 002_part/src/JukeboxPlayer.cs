@@ -19,7 +19,6 @@ public class JukeboxPlayer : MonoBehaviour {
     public void Play (string player, string clipName, bool loop, float fade, GameObject caller) {
         AudioSource source = GetPlayer(player);
         source.clip = Resources.Load<AudioClip>("Music/" + clipName);
-        source.loop = loop;
         source.Play();
     }
 

@@ -8,7 +8,6 @@ namespace Lean
 	public class LeanFinger
 	{
 		public Vector2 StartScreenPosition;
-		public Vector2 ScreenPosition;
 		public Vector2 SwipeScreenDelta;
 	}
 
@@ -40,7 +39,6 @@ namespace Lean
 				{
 					LeanFinger finger = new LeanFinger();
 					finger.StartScreenPosition = start;
-					finger.ScreenPosition = touch.position;
 					finger.SwipeScreenDelta = delta;
 					OnFingerSwipe(finger);
 				}

@@ -42,8 +42,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return Engine.FrameTime; } }
-        public static float fixedDeltaTime { get { return Engine.FrameTime; } }
-        public static float time { get { return (float)Engine.time; } }
         public static float timeSinceLevelLoad { get { return (float)(Engine.time - Engine.levelStart); } }
     }
 
@@ -51,7 +49,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Write("", message); }
-        public static void LogWarning(object message) { Write("[warning] ", message); }
         public static void LogError(object message) { Write("[error] ", message); }
 
         static void Write(string prefix, object message)
@@ -108,14 +105,12 @@ namespace UnityEngine.SceneManagement
         internal int index;
 
         public string name { get { return Engine.SceneName(index); } }
-        public int buildIndex { get { return index; } }
     }
 
     public static class SceneManager
     {
         // During a frame the load happens at its end; outside one, at once.
         public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName); }
-        public static void LoadScene(int sceneBuildIndex) { Engine.LoadScene(sceneBuildIndex); }
 
         public static Scene GetActiveScene()
         {

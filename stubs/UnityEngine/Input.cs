@@ -44,7 +44,6 @@ namespace UnityEngine
     // Orthographic: the screen's height spans 2 * orthographicSize world units around the camera's position.
     public class Camera : Behaviour
     {
-        public bool orthographic = true;
         public float orthographicSize = 5;
         public float nearClipPlane = 0.3f;
 

@@ -32,10 +32,6 @@ namespace UnityEngine
 
         public override bool Equals(object o) { return o is Vector2 && this == (Vector2)o; }
         public override int GetHashCode() { return x.GetHashCode() ^ (y.GetHashCode() << 2); }
-        public override string ToString()
-        {
-            return string.Format(CultureInfo.InvariantCulture, "({0:F1}, {1:F1})", x, y);
-        }
     }
 
     public struct Vector3
@@ -57,13 +53,11 @@ namespace UnityEngine
         }
     }
 
-    // A rotation kept as its Euler angles (degrees): the 2-D stand-in only stores it.
+    // A rotation: the 2-D stand-in neither keeps nor applies it.
     public struct Quaternion
     {
-        public Vector3 eulerAngles;
-
         public static Quaternion identity { get { return new Quaternion(); } }
-        public static Quaternion Euler(Vector3 euler) { return new Quaternion { eulerAngles = euler }; }
+        public static Quaternion Euler(Vector3 euler) { return new Quaternion(); }
     }
 
     public struct Color

@@ -6,13 +6,12 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
         internal virtual Vector2 HalfSize { get { return Vector2.zero; } }
 
-        // The box in world units: transform position + offset (rotation and scale not applied).
-        internal Vector2 Min { get { return (Vector2)transform.position + offset - HalfSize; } }
-        internal Vector2 Max { get { return (Vector2)transform.position + offset + HalfSize; } }
+        // The box in world units around the transform position (rotation and scale not applied).
+        internal Vector2 Min { get { return (Vector2)transform.position - HalfSize; } }
+        internal Vector2 Max { get { return (Vector2)transform.position + HalfSize; } }
 
         // Overlapping by more than a hair: boxes that only touch do not.
         internal bool Overlaps(Collider2D o)
@@ -65,7 +64,6 @@ namespace UnityEngine
     {
         public Collider2D collider;
         public Vector2 point;
-        public float distance;
 
         public Transform transform { get { return collider == null ? null : collider.transform; } }
 
@@ -89,7 +87,6 @@ namespace UnityEngine
                 {
                     bestDistance = d;
                     best.collider = c;
-                    best.distance = d;
                     best.point = origin + dir * d;
                 }
             }
@@ -101,14 +98,11 @@ namespace UnityEngine
     {
         int mask;
 
-        public int value { get { return mask; } set { mask = value; } }
-
         public static implicit operator int(LayerMask m) { return m.mask; }
         public static implicit operator LayerMask(int i) { LayerMask m = new LayerMask(); m.mask = i; return m; }
 
         // -1 for a name no layer has.
         public static int NameToLayer(string layerName) { return Array.IndexOf(Engine.layers, layerName); }
-        public static string LayerToName(int layer) { return Engine.layers[layer] ?? ""; }
 
         public static int GetMask(params string[] layerNames)
         {

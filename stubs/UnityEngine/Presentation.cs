@@ -1,6 +1,5 @@
 // Stand-in for the Unity engine (UnityEngine): sprites, sound and animation; they keep state and log what is played.
 using System.Collections;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -13,7 +12,6 @@ namespace UnityEngine
     public class AudioSource : Behaviour
     {
         public AudioClip clip;
-        public bool loop;
 
         bool _mute;
         public bool mute
@@ -51,17 +49,9 @@ namespace UnityEngine
     // Triggers and states are logged; the stand-in stays in its "idle" state.
     public class Animator : Behaviour
     {
-        readonly Dictionary<string, bool> bools = new Dictionary<string, bool>();
-
         public void SetTrigger(string name) { Debug.Log("[anim] " + gameObject.name + ": " + name); }
         public void Play(string stateName) { Debug.Log("[anim] " + gameObject.name + ": " + stateName); }
-        public void SetBool(string name, bool value) { bools[name] = value; }
-
-        public bool GetBool(string name)
-        {
-            bool b;
-            return bools.TryGetValue(name, out b) && b;
-        }
+        public void SetBool(string name, bool value) { }
 
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {

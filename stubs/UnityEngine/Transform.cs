@@ -4,14 +4,13 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    // Positions only: world position = parent's position + localPosition (rotation is kept, not applied).
+    // Positions only: world position = parent's position + localPosition (no rotation).
     public class Transform : Component, IEnumerable
     {
         internal Transform _parent;
         internal readonly List<Transform> children = new List<Transform>();
 
         public Vector3 localPosition;
-        public Quaternion rotation = Quaternion.identity;
 
         public Vector3 position
         {
@@ -21,10 +20,7 @@ namespace UnityEngine
 
         public Transform parent { get { return _parent; } set { SetParent(value, true); } }
         public Transform root { get { return _parent == null ? this : _parent.root; } }
-        public int childCount { get { return children.Count; } }
-        public Transform GetChild(int index) { return children[index]; }
 
-        public void SetParent(Transform p) { SetParent(p, true); }
         public void SetParent(Transform p, bool worldPositionStays)
         {
             Vector3 world = position;
@@ -60,7 +56,6 @@ namespace UnityEngine
         internal void TakePlaceOf(Transform old)
         {
             localPosition = old.localPosition;
-            rotation = old.rotation;
             _parent = old._parent;
             if (_parent != null)
                 _parent.children[_parent.children.IndexOf(old)] = this;
@@ -89,7 +84,6 @@ namespace UnityEngine
     {
         readonly string _text;
 
-        public TextAsset() : this("") { }
         public TextAsset(string text) { _text = text; }
 
         public string text { get { return _text; } }
