@@ -14,14 +14,9 @@ namespace UnityEngine
         public static int loadedLevel { get { return Engine.activeScene; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
-        const string Languages = "af Afrikaans ar Arabic eu Basque be Belarusian bg Bulgarian ca Catalan zh Chinese cs Czech " +
-            "da Danish nl Dutch en English et Estonian fo Faroese fi Finnish fr French de German el Greek he Hebrew " +
-            "hu Hungarian is Icelandic id Indonesian it Italian ja Japanese ko Korean lv Latvian lt Lithuanian " +
-            "no Norwegian nb Norwegian nn Norwegian pl Polish pt Portuguese ro Romanian ru Russian sh SerboCroatian " +
-            "hr SerboCroatian sr SerboCroatian sk Slovak sl Slovenian es Spanish sv Swedish th Thai tr Turkish " +
-            "uk Ukrainian vi Vietnamese";
+        const string Languages = "de German en English es Spanish fr French it Italian pt Portuguese";
 
-        // From env LANG (e.g. "pt_BR.UTF-8"), else the current culture.
+        // From env LANG (e.g. "pt_BR.UTF-8"), else the current culture; Unknown for a language not in the table.
         public static SystemLanguage systemLanguage
         {
             get

@@ -5,7 +5,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour {
 
-	public enum EaseType { linear, easeInQuad, easeOutQuad, easeInOutQuad }
+	public enum EaseType { easeOutQuad }
 
 	Vector3 target;
 	float speed;
