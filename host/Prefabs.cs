@@ -1,5 +1,5 @@
 // Plays the Unity engine's part: the prefabs that a Unity project keeps in Resources ("Prefabs/<type>"), the
-// ones that the level maps name, and the layer table of its project settings.
+// ones that the level maps name, and the layer names (of its project settings) that the game looks up.
 using UnityEngine;
 
 static class Layers
@@ -7,19 +7,14 @@ static class Layers
     // Ignore Raycast (2) and Monsters (9) are fixed by the game's code. GosmaController puts the tiles on the layer
     // whose number is its tilesLayer mask's value, and Tile raycasts with that same mask: walls (Blocks 3) and
     // boxes (Box 4) hide a tile's hint, so the mask is 8 | 16 = 24 and the tiles go to layer 24 while goo is placed.
-    public const int Blocks = 3, Box = 4, Monsters = 9, Special = 10, Gosma = 11, SwipeArea = 13, GooTiles = 14,
-        TilesPlacing = 24;
+    public const int Blocks = 3, Box = 4, Monsters = 9, Special = 10, Gosma = 11, SwipeArea = 13, GooTiles = 14;
     public const int TilesMask = (1 << Blocks) | (1 << Box), TilesOff = 2;
 
     public static void Register()
     {
-        Engine.SetLayerName(Blocks, "Blocks");
         Engine.SetLayerName(Box, "Box");
         Engine.SetLayerName(Special, "Special");
-        Engine.SetLayerName(Gosma, "Gosma");
         Engine.SetLayerName(SwipeArea, "SwipeArea");
-        Engine.SetLayerName(GooTiles, "GooTiles");
-        Engine.SetLayerName(TilesPlacing, "TilesPlacing");
     }
 }
 

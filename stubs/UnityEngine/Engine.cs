@@ -31,8 +31,7 @@ namespace UnityEngine
 
         static Engine()
         {
-            layers[0] = "Default"; layers[1] = "TransparentFX"; layers[2] = "Ignore Raycast";
-            layers[4] = "Water"; layers[5] = "UI"; layers[9] = "Monsters";
+            layers[2] = "Ignore Raycast"; layers[9] = "Monsters";
         }
 
         // ---- host-facing ----

@@ -35,10 +35,7 @@ namespace X_UniTMX
 
 			foreach (XmlElement obj in map.SelectNodes("objectgroup/object"))
 			{
-				string type = obj.GetAttribute("type");
-				if (type == "")
-					type = obj.GetAttribute("class");
-				GameObject prefab = (GameObject)Resources.Load("Prefabs/" + type);
+				GameObject prefab = (GameObject)Resources.Load("Prefabs/" + obj.GetAttribute("type"));
 
 				float col = Mathf.Floor(Float(obj, "x") / tileWidth);
 				float row = Mathf.Floor(Float(obj, "y") / tileHeight);
