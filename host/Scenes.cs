@@ -127,6 +127,16 @@ static class Scenes
     public static void Persistent()
     {
         List<GameObject> roots = new List<GameObject>();
+        // An object a type, named after it.
+        void Each(params System.Type[] types)
+        {
+            foreach (System.Type type in types)
+            {
+                GameObject go = Go(type.Name);
+                go.AddComponent(type);
+                roots.Add(go);
+            }
+        }
 
         roots.Add(Go("SceneController"));
         roots[0].AddComponent<SceneController>();
@@ -151,13 +161,8 @@ static class Scenes
         GameObject effects = MakeCanvas("CanvasEffects");
         effects.AddComponent<CanvasEffects>();
         roots.Add(effects);
-        foreach (System.Type type in new[] { typeof(MusicGame), typeof(TimeController), typeof(GoofyAnalytics),
-            typeof(SocialController), typeof(iosNotification) })
-        {
-            GameObject go = Go(type.Name);
-            go.AddComponent(type);
-            roots.Add(go);
-        }
+        Each(typeof(MusicGame), typeof(TimeController), typeof(GoofyAnalytics), typeof(SocialController),
+            typeof(iosNotification));
 
         GameObject jukebox = Go("GoofyJukebox");
         jukebox.AddComponent<AudioSource>();
@@ -166,13 +171,8 @@ static class Scenes
             if (f.FieldType == typeof(AudioClip))
                 f.SetValue(gj, Sound(f.Name));
         roots.Add(jukebox);
-        foreach (System.Type type in new[] { typeof(JukeboxPlayer), typeof(AnalyticsController),
-            typeof(EventsController), typeof(AdsController), typeof(SmartLocalization.LanguageManager) })
-        {
-            GameObject go = Go(type.Name);
-            go.AddComponent(type);
-            roots.Add(go);
-        }
+        Each(typeof(JukeboxPlayer), typeof(AnalyticsController), typeof(EventsController), typeof(AdsController),
+            typeof(SmartLocalization.LanguageManager));
 
         GameObject rate = MakeCanvas("RateController");
         RateController rc = rate.AddComponent<RateController>();
@@ -206,14 +206,14 @@ static class Scenes
             for (int l = 0; l < 20; l++)
             {
                 int g = w * 20 + l;
-                world.levels[l] = new Level { level = g, name = "level" + g, tmxFilename = "level" + g };
+                world.levels[l] = new Level { name = "level" + g, tmxFilename = "level" + g };
             }
             // Only world 0's challenge maps ship: every world plays them.
             world.challenge = Go("Challenge", world.gameObject).AddComponent<Challenge>();
             world.challenge.id = "CHA0" + (w + 1);
             world.challenge.levels = new Level[4];
             for (int l = 0; l < 4; l++)
-                world.challenge.levels[l] = new Level { level = l, name = "challenge0-" + l, tmxFilename = "challenge0-" + l };
+                world.challenge.levels[l] = new Level { name = "challenge0-" + l, tmxFilename = "challenge0-" + l };
             lm.worlds[w] = world;
         }
         return go;
@@ -255,7 +255,6 @@ static class Scenes
         GameObject go = Ui("Product" + name, parent, 300, y);
         Img("VisualBuyButton", go, 560, y).AddComponent<Animator>();
         GoofyProduct p = go.AddComponent<GoofyProduct>();
-        p.Name = name;
         p.ItemId = itemId;
         p.purchaseType = type;
         p.paymentAmount = price;
@@ -352,7 +351,6 @@ static class Scenes
 
         // The map path: a button a level (global number, stars, reached by its step), a button a challenge.
         GameObject path = Ui("MapPath", canvas, 360, 640);
-        path.AddComponent<VerticalDrag>();
         mc.lockChallenge = new Button[5];
         for (int w = 0; w < 5; w++)
         {
@@ -439,7 +437,7 @@ static class Scenes
         Btn("BtnGiftClose", mc.panelGift, 620, 1000, () => { gift.ShowRatePanel(); mc.panelGift.SetActive(false); });
 
         mc.panelRoulette = Img("PanelRoulette", canvas, 360, 640);
-        mc.spinController = Ui("Roulette", mc.panelRoulette, 360, 640).AddComponent<SpinController>();
+        Ui("Roulette", mc.panelRoulette, 360, 640);
         Btn("BtnRouletteClose", mc.panelRoulette, 620, 1000, mc.CloseRouletteWindow);
         mc.panelVideoRoulette = Img("PanelVideoRoulette", canvas, 360, 640);
         mc.modalVideoRoulette = Ui("ModalVideoRoulette", mc.panelVideoRoulette, 360, 640);
@@ -497,9 +495,9 @@ static class Scenes
 
         // The level's bar: pause, restart, help, goo and hint.
         Btn("BtnPause", canvas, 80, 1200, gc.PauseGame);
-        gc.resetButton = Btn("BtnRestart", canvas, 200, 1200, gc.RestartLevel).gameObject;
+        Btn("BtnRestart", canvas, 200, 1200, gc.RestartLevel);
         gc.HelpButton = Btn("BtnHelp", canvas, 640, 1200, gc.OpenTutorials).gameObject;
-        gc.timePlaying = Txt("TimePlaying", canvas, 360, 1200);
+        Txt("TimePlaying", canvas, 360, 1200);
 
         DicasController dicas = Go("DicasController").AddComponent<DicasController>();
         Button hint = Btn("BtnHint", canvas, 520, 80, dicas.ShowDica);
@@ -519,7 +517,6 @@ static class Scenes
         gosma.dicasButton = hint;
         gosma.gosmaLeftText = Txt("GooLeft", goo, 240, 60);
         gosma.panelGosma = gooPanel;
-        gosma.panelVideoGosma = Img("PanelVideoGoo", canvas, 360, 640, false);
         gosma.dicasController = dicas;
         gosma.tilesLayer = Layers.TilesMask;
         gosma.disabledTilesLayer = Layers.TilesOff;
