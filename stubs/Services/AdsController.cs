@@ -7,9 +7,7 @@ public class AdsController : MonoBehaviour
 
     void Awake()
     {
-        if (instance == null)
-            instance = this;
-        DontDestroyOnLoad(gameObject);
+        instance = this;
     }
 
     public void UpdateStore()

@@ -7,9 +7,7 @@ public class AnalyticsController : MonoBehaviour
 
     void Awake()
     {
-        if (instance == null)
-            instance = this;
-        DontDestroyOnLoad(gameObject);
+        instance = this;
     }
 
     public void LogScreen(string screen)

@@ -7,9 +7,7 @@ public class EventsController : MonoBehaviour
 
     void Awake()
     {
-        if (instance == null)
-            instance = this;
-        DontDestroyOnLoad(gameObject);
+        instance = this;
     }
 
     public void LogEvent(string eventName, int value)
