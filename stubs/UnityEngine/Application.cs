@@ -14,14 +14,9 @@ namespace UnityEngine
         public static int loadedLevel { get { return Engine.activeScene; } }
         public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
 
-        const string Languages = "af Afrikaans ar Arabic eu Basque be Belarusian bg Bulgarian ca Catalan zh Chinese cs Czech " +
-            "da Danish nl Dutch en English et Estonian fo Faroese fi Finnish fr French de German el Greek he Hebrew " +
-            "hu Hungarian is Icelandic id Indonesian it Italian ja Japanese ko Korean lv Latvian lt Lithuanian " +
-            "no Norwegian nb Norwegian nn Norwegian pl Polish pt Portuguese ro Romanian ru Russian sh SerboCroatian " +
-            "hr SerboCroatian sr SerboCroatian sk Slovak sl Slovenian es Spanish sv Swedish th Thai tr Turkish " +
-            "uk Ukrainian vi Vietnamese";
+        const string Languages = "de German en English es Spanish fr French it Italian pt Portuguese";
 
-        // From env LANG (e.g. "pt_BR.UTF-8"), else the current culture.
+        // From env LANG (e.g. "pt_BR.UTF-8"), else the current culture; Unknown for a language not in the table.
         public static SystemLanguage systemLanguage
         {
             get
@@ -42,8 +37,6 @@ namespace UnityEngine
     public static class Time
     {
         public static float deltaTime { get { return Engine.FrameTime; } }
-        public static float fixedDeltaTime { get { return Engine.FrameTime; } }
-        public static float time { get { return (float)Engine.time; } }
         public static float timeSinceLevelLoad { get { return (float)(Engine.time - Engine.levelStart); } }
     }
 
@@ -51,7 +44,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) { Write("", message); }
-        public static void LogWarning(object message) { Write("[warning] ", message); }
         public static void LogError(object message) { Write("[error] ", message); }
 
         static void Write(string prefix, object message)
@@ -108,14 +100,12 @@ namespace UnityEngine.SceneManagement
         internal int index;
 
         public string name { get { return Engine.SceneName(index); } }
-        public int buildIndex { get { return index; } }
     }
 
     public static class SceneManager
     {
         // During a frame the load happens at its end; outside one, at once.
         public static void LoadScene(string sceneName) { Engine.LoadScene(sceneName); }
-        public static void LoadScene(int sceneBuildIndex) { Engine.LoadScene(sceneBuildIndex); }
 
         public static Scene GetActiveScene()
         {
