@@ -102,8 +102,6 @@ static class Prefabs
         m.animEncaixe = Child(t, "Encaixe").AddComponent<Animator>();
         m.imageError = new GameObject[0];
         m.MovementAnimationsPrefab = Resources.Load<GameObject>("Prefabs/Trail");
-        // The eased stop onto goo moves force * deltaTime of the way a frame: it must stay under 2 to settle.
-        m.force = 20;
 
         m.layerMaskBlocks = Layers.TilesMask;
         m.layerMaskMonsters = 1 << Layers.Monsters;

@@ -24,7 +24,7 @@ public class LevelPlayTests
             Assert.Contains("i\t" + kept + "\n", prefs);
     }
 
-    // Job 8: a hole drops the monster (shake, lose panel); a breakable box breaks; a teleporter sends it across; goo stops it and is used up.
+    // Job 8: a hole drops the monster (shake, lose panel); a breakable box breaks; a teleporter sends it across; goo stops it at once and is used up.
     [Fact]
     public void Job08_LevelTiles()
     {
@@ -43,7 +43,7 @@ public class LevelPlayTests
         g.Save("i\tCurrentStep\t3", "i\tCurrentLevelWRL01\t3");
         log = g.Play("click BtnPlay", "wait 1", "click Level4", "click BtnLevelPlay", "wait 1", "show Gosma(",
             "swipe 200 880 200 0", "wait 2", "show Monster(", "swipe 200 720 0 -200", "wait 1",
-            "swipe 200 400 200 0", "wait 2", "show Monster(", "show Gosma(");
+            "swipe 200 400 200 0", "wait 1", "show Monster(", "show Gosma(");
         Assert.Contains("[sound] teletransporte", log);
         Assert.Contains("Monster(Clone) (200,720)", Game.Outputs(log, "show Monster(")[0]);
         Assert.Contains("\nGosma(Clone) (360,400)", Game.Outputs(log, "show Gosma(")[0]);

@@ -338,15 +338,17 @@ public class MoveMonsterKinematic : MonoBehaviour {
     /// <summary>
     /// Eases toward stopPos. The step speed falls from force at the start to 5 near the end,
     /// following the remaining share of the distance. For example, halfway there with force 200 the
-    /// speed is lerp(5,200,0.5) = 102.5. The loop ends within 0.04 units and then sets the exact
-    /// position; _StopAnimated blocks swipes and the hole fall until then.
+    /// speed is lerp(5,200,0.5) = 102.5. A frame's step covers at most the rest of the way, so it
+    /// never overshoots: at 60 frames a second, force 200 arrives in the first frame. The loop ends
+    /// within 0.04 units and then sets the exact position; _StopAnimated blocks swipes and the hole
+    /// fall until then.
     /// </summary>
     IEnumerator StopAnimatedCoroutine(Vector3 stopPos) {
         var initialSpeed = force;
         float actualSpeed = initialSpeed;
         var maxDistance = Vector3.Distance(transform.position, stopPos);
         while (Vector3.Distance(transform.position, stopPos) > .04f) {
-            transform.position += ((stopPos - transform.position) * actualSpeed) * Time.deltaTime;
+            transform.position += (stopPos - transform.position) * Mathf.Clamp01(actualSpeed * Time.deltaTime);
             yield return null;
             var percentageOfMax = Vector3.Distance(transform.position, stopPos) / maxDistance;
             percentageOfMax = Mathf.Clamp01(percentageOfMax);
@@ -429,7 +431,7 @@ public class MoveMonsterKinematic : MonoBehaviour {
                 
                 StartCoroutine(MovementAnimations());
             }
-            else if (FreeTile(Vector2.up) && !FreeTile(Vector2.down)) {
+            else if (FreeTile(Vector2.up)) {
                 animator.SetTrigger("verticalCollisionBottom");
             }
         }
@@ -471,7 +473,7 @@ public class MoveMonsterKinematic : MonoBehaviour {
                 
                 StartCoroutine(MovementAnimations());
             }
-            else if (FreeTile(Vector2.down) && !FreeTile(Vector2.up)) {
+            else if (FreeTile(Vector2.down)) {
                 animator.SetTrigger("verticalCollisionTop");
             }
         }
@@ -512,7 +514,7 @@ public class MoveMonsterKinematic : MonoBehaviour {
                 
                 StartCoroutine(MovementAnimations());
             }
-            else if (FreeTile(Vector2.right) && !FreeTile(Vector2.left)) {
+            else if (FreeTile(Vector2.right)) {
                 animator.SetTrigger("horizontalCollisionLeft");
             }
         }
@@ -552,7 +554,7 @@ public class MoveMonsterKinematic : MonoBehaviour {
                 
                 StartCoroutine(MovementAnimations());
             }
-            else if (FreeTile(Vector2.left) && !FreeTile(Vector2.right)) {
+            else if (FreeTile(Vector2.left)) {
                 animator.SetTrigger("horizontalCollisionRight");
             }
         }        
@@ -564,6 +566,11 @@ public class MoveMonsterKinematic : MonoBehaviour {
     /// Vector2.zero.
     /// </summary>
     Vector2 Raycast(Vector2 direction) {
+        // A swipe that the hints refused may have left a crate queued or a goo target set; only
+        // this ray's hit counts for the slide that follows.
+        boxQueue.Clear();
+        gosmaTarget = false;
+
         monsterCollider.layer = IGNORE_RAYCAST_ID;
 
         Vector2 target = Vector2.zero;
@@ -572,8 +579,7 @@ public class MoveMonsterKinematic : MonoBehaviour {
         if (hit2d.collider != null) {
             target = hit2d.point;
 
-            // Crates are queued here and broken in HitBreakBox once the slide ends, in the order
-            // they were queued.
+            // The crate is queued here and broken in HitBreakBox once the slide ends.
             if (hit2d.collider.CompareTag("BreakBox")) {
                 boxQueue.Enqueue(hit2d.collider.gameObject);
             }

@@ -140,14 +140,13 @@ public class MoveMonsterTranslate : MonoBehaviour {
         }
         animator.SetBool("moving", moving);
         frames ++;
-        // Only the last non-null creature in the array decides this flag, because each iteration
-        // overwrites it.
+        // Set while any creature in the array is moving.
         movingOtherMonster = false;
         foreach (GameObject monster in monsters) {
             if (monster != null) {
                 MoveMonsterKinematic moveMonsterKinematic = monster.GetComponent<MoveMonsterKinematic>();
                 if (moveMonsterKinematic != null) {
-                    movingOtherMonster = moveMonsterKinematic.moving;
+                    movingOtherMonster |= moveMonsterKinematic.moving;
                 }
             }
         }
@@ -298,14 +297,14 @@ public class MoveMonsterTranslate : MonoBehaviour {
     Vector2 target;
 
     public void MoveDown() {
-        // The target is computed before the early exits, so a rejected swipe still overwrites it.
-        target = Raycast(Vector2.down);
         if (isMovingMonster()) {
             return;
         }
         // Both the opposite and the swiped neighbour tiles must be free; each blocked check plays
         // the cannot-move feedback.
         if (!moving && !movingOtherMonster && !blockMovement && FreeTile(Vector2.up) && FreeTile(Vector2.down)) {
+            // Set only for an accepted swipe, so a swipe during a slide leaves its target alone.
+            target = Raycast(Vector2.down);
             GoofyJukebox.instance.Play(GoofyJukebox.instance.jogandoprolado);
             animator.SetTrigger("swipedMonster");
             tutorialMove.SetActive(false);
@@ -327,11 +326,11 @@ public class MoveMonsterTranslate : MonoBehaviour {
     }
 
     public void MoveUp() {
-        target = Raycast(Vector2.up);
         if (isMovingMonster()) {
             return;
         }
         if (!moving && !movingOtherMonster && !blockMovement && FreeTile(Vector2.down) && FreeTile(Vector2.up)) {
+            target = Raycast(Vector2.up);
             GoofyJukebox.instance.Play(GoofyJukebox.instance.jogandoprolado);
             animator.SetTrigger("swipedMonster");
             tutorialMove.SetActive(false);
@@ -351,11 +350,11 @@ public class MoveMonsterTranslate : MonoBehaviour {
     }
 
     public void MoveLeft() {
-        target = Raycast(Vector2.left);
         if (isMovingMonster()) {
             return;
         }
         if (!moving && !movingOtherMonster && !blockMovement && FreeTile(Vector2.right) && FreeTile(Vector2.left)) {
+            target = Raycast(Vector2.left);
             GoofyJukebox.instance.Play(GoofyJukebox.instance.jogandoprolado);
             animator.SetTrigger("swipedMonster");
             tutorialMove.SetActive(false);
@@ -375,11 +374,11 @@ public class MoveMonsterTranslate : MonoBehaviour {
     }
 
     public void MoveRight() {
-        target = Raycast(Vector2.right);
         if (isMovingMonster()) {
             return;
         }
         if (!moving && !movingOtherMonster && !blockMovement && FreeTile(Vector2.left) && FreeTile(Vector2.right)) {
+            target = Raycast(Vector2.right);
             GoofyJukebox.instance.Play(GoofyJukebox.instance.jogandoprolado);
             animator.SetTrigger("swipedMonster");
             tutorialMove.SetActive(false);
