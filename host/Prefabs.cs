@@ -4,11 +4,11 @@ using UnityEngine;
 
 static class Layers
 {
-    // Ignore Raycast (2) and Monsters (9) are fixed by the game's code. GosmaController puts the tiles on the layer
-    // whose number is its tilesLayer mask's value, and Tile raycasts with that same mask: walls (Blocks 3) and
-    // boxes (Box 4) hide a tile's hint, so the mask is 8 | 16 = 24 and the tiles go to layer 24 while goo is placed.
-    public const int Blocks = 3, Box = 4, Monsters = 9, Special = 10, Gosma = 11, SwipeArea = 13, GooTiles = 14;
-    public const int TilesMask = (1 << Blocks) | (1 << Box), TilesOff = 2;
+    // Ignore Raycast (2) and Monsters (9) are fixed by the game's code. A Tile raycasts with its tilesLayer mask:
+    // walls (Blocks 3) and boxes (Box 4) hide its hint, so that mask is 8 | 16 = 24. GosmaController's masks each
+    // hold the one layer that it puts the tiles on: Tiles (12) while goo is placed, Ignore Raycast (2) after.
+    public const int Blocks = 3, Box = 4, Monsters = 9, Special = 10, Gosma = 11, Tiles = 12, SwipeArea = 13, GooTiles = 14;
+    public const int TilesMask = (1 << Blocks) | (1 << Box), TilesOff = 1 << 2;
 
     public static void Register()
     {

@@ -518,7 +518,7 @@ static class Scenes
         gosma.gosmaLeftText = Txt("GooLeft", goo, 240, 60);
         gosma.panelGosma = gooPanel;
         gosma.dicasController = dicas;
-        gosma.tilesLayer = Layers.TilesMask;
+        gosma.tilesLayer = 1 << Layers.Tiles;
         gosma.disabledTilesLayer = Layers.TilesOff;
         gosma.gooLayer = 1 << Layers.GooTiles;
         // Level 3's tutorial teaches the goo: placing one there is free and starts the hints.

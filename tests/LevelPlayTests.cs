@@ -107,11 +107,15 @@ public class LevelPlayTests
         var g = new Game();
         g.Save("i\tCurrentStep\t3", "i\tCurrentLevelWRL01\t3", "i\tgoo\t1");
         string log = g.Play(OpenLevel2.Concat(new[] { "click BtnGoo", "show BtnGoo", "show PanelGoo", "show BtnHint",
-            "tap 360 720", "wait 0.1", "show Gosma(", "show GooLeft", "click BtnGoo", "wait 0.5", "show PanelStore", "show PanelGoo", "prefs" }).ToArray());
+            "tap 200 800", "tap 390 735", "wait 0.1", "show Gosma(", "wait 3", "tap 390 735", "wait 0.1", "show Gosma(", "show GooLeft",
+            "click BtnGoo", "wait 0.5", "show PanelStore", "show PanelGoo", "prefs" }).ToArray());
         Assert.Contains("BtnGoo (200,80) [on] sprite=cancel", log);
         Assert.Contains("PanelGoo (360,160)", Game.Outputs(log, "show PanelGoo")[0]);
         Assert.Contains("BtnHint (520,80) [off]", log);
-        Assert.Contains("\nGosma(Clone) (360,720)", log);
+        // A tap that missed holds touches back for 3 s; the goo then goes on the tapped tile's centre, which stays put.
+        Assert.DoesNotContain("\nGosma(Clone)", Game.Outputs(log, "show Gosma(")[0]);
+        Assert.Contains("\nGosma(Clone) (360,720)", Game.Outputs(log, "show Gosma(")[1]);
+        Assert.Contains("TileGosma(Clone) (360,720)", Game.Outputs(log, "show Gosma(")[1]);
         Assert.Contains("GooLeft (240,60) \"0\"", log);
         Assert.Contains("PanelStore (360,640)", log);
         Assert.DoesNotContain("PanelGoo (", Game.Outputs(log, "show PanelGoo")[1]);

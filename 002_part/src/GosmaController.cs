@@ -176,8 +176,9 @@ public class GosmaController : MonoBehaviour
     {
         GameObject[] tiles = GameObject.FindGameObjectsWithTag("Tile");
 
+        // The mask holds one bit, for the layer whose index the tiles take.
         foreach (var tile in tiles)
-            tile.layer = currentlayer;
+            tile.layer = (int)Mathf.Log(currentlayer, 2);
     }
 
 	// Update is called once per frame
@@ -206,9 +207,12 @@ public class GosmaController : MonoBehaviour
 
                 foreach (Touch touch in Input.touches)
                 {
-                    touches[touch.fingerId] = Camera.main.ScreenToWorldPoint(Input.GetTouch(touch.fingerId).position);
+                    if (touch.fingerId >= touches.Length)
+                        System.Array.Resize(ref touches, touch.fingerId + 1);
 
-                    if (Input.GetTouch(touch.fingerId).phase == TouchPhase.Began)
+                    touches[touch.fingerId] = Camera.main.ScreenToWorldPoint(touch.position);
+
+                    if (touch.phase == TouchPhase.Began)
                     {
                         // A zero-length ray acts as a point test at the touch position.
                         hit = Physics2D.Raycast(touches[touch.fingerId], Vector2.zero, Mathf.Infinity, gooLayer);
@@ -220,7 +224,7 @@ public class GosmaController : MonoBehaviour
 
                         if (hit.collider != null && hitBox.collider == null && hit.collider.CompareTag("TileGosma"))
                         {
-                            hit.transform.position = touches[touch.fingerId];
+                            touches[touch.fingerId] = hit.transform.position;
                             touched = true;
 
                             PutGosma(hit.transform.position);
@@ -235,9 +239,10 @@ public class GosmaController : MonoBehaviour
 
             //emulador
             // Rechecked, so a touch that already placed goo this frame does not place it again.
-            if (openPanel && Input.GetButtonDown("Fire1"))
+            if (openPanel && Input.touchCount == 0 && Input.GetButtonDown("Fire1"))
             {
-                // Mouse input, for the editor, has no touch cooldown.
+                // Mouse input, for the editor, has no touch cooldown. A click that a touch
+                // simulates comes with the touch, so it is left to the touch path above.
                 Vector2 mousePos = Camera.main.ScreenToWorldPoint(Input.mousePosition);
 
                 hitMouse = Physics2D.Raycast(mousePos, Vector2.zero, Mathf.Infinity, gooLayer);

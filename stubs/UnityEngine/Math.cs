@@ -88,6 +88,7 @@ namespace UnityEngine
         public static float Abs(float f) { return Math.Abs(f); }
         public static int Abs(int i) { return Math.Abs(i); }
         public static float Floor(float f) { return (float)Math.Floor(f); }
+        public static float Log(float f, float p) { return (float)Math.Log(f, p); }
         // Halves go to the even number, as Unity's Round does.
         public static float Round(float f) { return (float)Math.Round(f); }
         public static int Max(int a, int b) { return a > b ? a : b; }
