@@ -72,10 +72,13 @@ public class StoreTests
         var g = new Game();
         g.Save("i\tPlayerCoins\t250");
         var s = g.Play("wait 5", "click BtnPlay", "show Coins", "click BtnFree100Coins", "wait 1", "show Coins",
-            "click BtnPlusCoins", "wait 1", "show PanelStore").Split("\n> ");
+            "click BtnPlusCoins", "wait 1", "show PanelStore", "click BtnStoreBack", "click BtnFree100Coins", "wait 0.2", "click BtnHome",
+            "wait 1", "click BtnPlay", "wait 1", "show Coins").Split("\n> ");
         Assert.Contains("Coins (330,1230) \"250\"", s[3]);
         Assert.Contains("Coins (330,1230) \"350\"", s[6]);
         Assert.Contains("PanelStore (360,640)", s[9]);
-        Assert.Contains("i\tPlayerCoins\t350", g.Play("prefs"));
+        // The counter hidden while it counts shows the whole amount when it is back.
+        Assert.Contains("Coins (330,1230) \"450\"", s[17]);
+        Assert.Contains("i\tPlayerCoins\t450", g.Play("prefs"));
     }
 }

@@ -44,9 +44,9 @@ public class GuiCoins : MonoBehaviour {
 
     void UpdateGui()
     {
-        // While a SetDelay lock is active, changes wait. The next 0.1 s poll after the lock ends
-        // picks them up.
-        if (!_CanUpdate)
+        // While a SetDelay lock is active or a count animation runs, changes wait. The next 0.1 s
+        // poll after that picks them up.
+        if (!_CanUpdate || _Animating)
         {
             return;
         }
@@ -94,8 +94,17 @@ public class GuiCoins : MonoBehaviour {
             yield return new WaitForSeconds(timeWait);
         }
 
-        // Sets the exact store amount, covering the remainder lost to truncation.
-        textPlayerCoins.text = GoofyStore.instance.Coins.amount.ToString();
+        // Sets the exact amount counted to, covering the remainder lost to truncation. A change
+        // made meanwhile is counted by the next animation.
+        UpdateText();
+        _Animating = false;
+    }
+
+    // Deactivating stops a running count animation, so its final amount is shown at once.
+    void OnDisable()
+    {
+        _Animating = false;
+        UpdateText();
     }
 
     void UpdateText()
