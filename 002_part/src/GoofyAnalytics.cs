@@ -12,9 +12,13 @@ public class GoofyAnalytics : MonoBehaviour {
 
 
 	void Awake () {
-        // The first instance is kept, and later copies do not replace it.
+        // The first instance is kept; a later copy destroys itself.
         if (instance == null){
             instance = this;
+        }
+        else if (instance != this){
+            Destroy(gameObject);
+            return;
         }
 
         DontDestroyOnLoad(this);

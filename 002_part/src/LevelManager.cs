@@ -50,10 +50,16 @@ public class LevelManager : MonoBehaviour {
     void Awake ()
     {
 
-        // The first instance becomes the static instance. The object survives scene loads.
+        // The first instance becomes the static instance. The object survives scene loads; a later
+        // copy destroys itself before it reads or wipes the saved progress.
         if (instance == null)
         {
             instance = this;
+        }
+        else if (instance != this)
+        {
+            Destroy(gameObject);
+            return;
         }
 
         DontDestroyOnLoad(this.gameObject);

@@ -27,6 +27,11 @@ public class SaveGame : MonoBehaviour {
         {
             instance = this;
         }
+        else if (instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
 
         DontDestroyOnLoad(this.gameObject);
 
