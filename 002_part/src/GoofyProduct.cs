@@ -52,7 +52,7 @@ public class GoofyProduct : MonoBehaviour
     void Start()
     {
         btnBackground = GetComponent<Button>();
-        buyButton = transform.Find("VisualBuyButton").gameObject;
+        buyButton = transform.Find("VisualBuyButton")?.gameObject;
         
         if (buyButton != null)
         {
@@ -200,7 +200,7 @@ public class GoofyProduct : MonoBehaviour
         // The amount never goes below 0 here.
         if (amount < 0)
             amount = 0;
-        PlayerPrefs.SetInt ("PlayerCoins", GoofyStore.instance.Coins.amount);
+        PlayerPrefs.SetInt (ItemId, amount);
     }
 
     #region MENU BUTTON ACTIONS

@@ -10,7 +10,7 @@ public class LeaderboardButton : MonoBehaviour {
 	void Start() {
 		btnImage = GetComponent<Image> ();
 		// Replaces whatever sprite the Image had in the scene.
-		btnImage.sprite = android;
+		btnImage.sprite = Application.platform == RuntimePlatform.IPhonePlayer ? iOS : android;
 	}
 
 	public void ShowLeaderboard() {

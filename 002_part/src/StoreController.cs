@@ -43,6 +43,7 @@ public class StoreController : MonoBehaviour
     public void CloseStoreWindow()
     {
         GoofyStore.instance.StopIabServiceInBg();
+        CancelInvoke("ActiveCanvasStore");
         panelStore.SetActive(false);
         GoofyStore.instance.GetComponent<Canvas>().enabled = false;
     }

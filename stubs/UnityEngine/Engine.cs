@@ -514,6 +514,13 @@ namespace UnityEngine
             invokes.Add(inv);
         }
 
+        internal static void CancelInvoke(MonoBehaviour mb, string method)
+        {
+            foreach (Invocation inv in invokes)
+                if (ReferenceEquals(inv.owner, mb) && inv.method == method)
+                    inv.done = true;
+        }
+
         // Invokes go on while the script is disabled, not while its object is inactive.
         static void RunInvokes()
         {

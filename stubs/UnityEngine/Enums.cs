@@ -9,7 +9,7 @@ namespace UnityEngine
         English = 10, French = 14, German = 15, Italian = 21, Portuguese = 28, Spanish = 34, Unknown = 42
     }
 
-    public enum RuntimePlatform { OSXEditor = 0, LinuxPlayer = 13 }
+    public enum RuntimePlatform { OSXEditor = 0, IPhonePlayer = 8, LinuxPlayer = 13 }
 
     public enum TouchPhase { Began, Moved, Ended = 3 }
 
