@@ -238,8 +238,7 @@ public class GosmaController : MonoBehaviour
             }
 
             //emulador
-            // Rechecked, so a touch that already placed goo this frame does not place it again.
-            if (openPanel && Input.touchCount == 0 && Input.GetButtonDown("Fire1"))
+            if (Input.touchCount == 0 && Input.GetButtonDown("Fire1"))
             {
                 // Mouse input, for the editor, has no touch cooldown. A click that a touch
                 // simulates comes with the touch, so it is left to the touch path above.
