@@ -35,27 +35,27 @@ public class BlockEffect : MonoBehaviour {
 
                 // A zero direction makes this a point test at the touch position, limited to
                 // touchMask.
-                RaycastHit2D hits = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position), Vector2.zero, Mathf.Infinity, touchMask);
+                RaycastHit2D hit = Physics2D.Raycast(Camera.main.ScreenToWorldPoint(Input.GetTouch(i).position), Vector2.zero, Mathf.Infinity, touchMask);
 
-                if (hits) {
+                if (hit) {
 
-                    Debug.Log("TOUCH: " + hits.transform.gameObject.name);
+                    Debug.Log("TOUCH: " + hit.transform.gameObject.name);
 
-                    if (hits.collider.gameObject.tag == "Wall") {
+                    if (hit.collider.gameObject.tag == "Wall") {
 
-                        if (hits.collider.gameObject.name.Contains("Box")) {
+                        if (hit.collider.gameObject.name.Contains("Box")) {
 
                             // Boxes always play their own animation, but the positional effect and
                             // sound only play when a monster is adjacent.
-                            if (IsNextToMonster(hits.collider.gameObject.transform.position)) {
+                            if (IsNextToMonster(hit.collider.gameObject.transform.position)) {
 
-                                hits.collider.gameObject.GetComponent<Animation>().Play();
-                                PlayBlockEffect(hits.collider.transform.position);
+                                hit.collider.gameObject.GetComponent<Animation>().Play();
+                                PlayBlockEffect(hit.collider.transform.position);
                             }
                             else {
                                
 
-                                hits.collider.gameObject.GetComponent<Animation>().Play();
+                                hit.collider.gameObject.GetComponent<Animation>().Play();
                             }
                             
 
@@ -94,10 +94,10 @@ public class BlockEffect : MonoBehaviour {
 
         RaycastHit2D hitCimaMonster = Physics2D.Raycast(pos, Vector2.up, 1f, monsterMask);
         RaycastHit2D hitbaixoMonster = Physics2D.Raycast(pos, Vector2.down, 1f, monsterMask);
-        RaycastHit2D hitcEsqMonster = Physics2D.Raycast(pos, Vector2.left, 1f, monsterMask);
+        RaycastHit2D hitEsqMonster = Physics2D.Raycast(pos, Vector2.left, 1f, monsterMask);
         RaycastHit2D hitDirMonster = Physics2D.Raycast(pos, Vector2.right, 1f, monsterMask);
 
-        if (hitCimaMonster.collider!=null || hitbaixoMonster.collider!=null || hitcEsqMonster.collider!=null || hitDirMonster.collider!=null){
+        if (hitCimaMonster.collider!=null || hitbaixoMonster.collider!=null || hitEsqMonster.collider!=null || hitDirMonster.collider!=null){
             return true;
         }
 

@@ -73,11 +73,11 @@ public class CloudSpawner : MonoBehaviour {
             if (rnd < probability) {
 
 
-                int num = GetCloud();
+                int cloudIndex = GetCloud();
 
-                if (num != -1) {
+                if (cloudIndex != -1) {
 
-                    SpawnCloud(num);
+                    SpawnCloud(cloudIndex);
                 }
 
 
@@ -103,7 +103,7 @@ public class CloudSpawner : MonoBehaviour {
             return -1;
     }
 
-    void SpawnCloud(int numCloud) {
+    void SpawnCloud(int cloudIndex) {
 
         float randSpeed = Random.Range(minSpeed, maxSpeed);
 
@@ -111,10 +111,10 @@ public class CloudSpawner : MonoBehaviour {
 
         // Clouds always enter at the left edge and move right, since randSpeed is applied as
         // positive x.
-        clouds[numCloud].gameObject.transform.position = new Vector2(leftSpawn, randHeight);
-        clouds[numCloud].gameObject.SetActive(true);
+        clouds[cloudIndex].gameObject.transform.position = new Vector2(leftSpawn, randHeight);
+        clouds[cloudIndex].gameObject.SetActive(true);
 
-        clouds[numCloud].velocity = new Vector2(randSpeed, 0);
+        clouds[cloudIndex].velocity = new Vector2(randSpeed, 0);
 
 
 

@@ -36,8 +36,8 @@ public class GameController : MonoBehaviour {
     public X_UniTMX.TiledMapComponent TMComponent;
 
     private StoreController sc;
-    private float secondsFor3Star = 10;
-    private float secondsFor2Star = 5;
+    private float secondsFor2Star = 10;
+    private float secondsFor3Star = 5;
 
     public Text timePlaying;
 
@@ -233,21 +233,21 @@ public class GameController : MonoBehaviour {
 
             guiLevelTime.GetComponent<Text>().text = time;
 
-            int starts = SetStars();
+            int stars = SetStars();
 
-            ShowStars(starts);
+            ShowStars(stars);
 
-            // starts is 1 to 3 here, so levelPoints needs at least three entries.
+            // stars is 1 to 3 here, so levelPoints needs at least three entries.
             // Read before FinishedLoadedLevel moves progress on, which changes what GetGameTime reads.
             int seconds = (int)GetGameTime();
 
-            int pointsToadd = LevelManager.instance.FinishedLoadedLevel(seconds, starts, levelPoints[starts - 1]);
+            int pointsToadd = LevelManager.instance.FinishedLoadedLevel(seconds, stars, levelPoints[stars - 1]);
 
             guiLevelPoints.GetComponent<Text>().text = "+" + pointsToadd;
 
             sg.openedLastLevel = false;
 
-            GoofyAnalytics.instance.LevelCompleteEvent(LevelManager.instance.CurrentLevel(), starts, seconds);
+            GoofyAnalytics.instance.LevelCompleteEvent(LevelManager.instance.CurrentLevel(), stars, seconds);
 
             SocialController.instance.PostLevel(LevelManager.instance.CurrentLevel());
 
@@ -290,12 +290,12 @@ public class GameController : MonoBehaviour {
 
         int stars = 1;
 
-        if (score <= secondsFor2Star) {
+        if (score <= secondsFor3Star) {
 
             stars++;
         }
 
-        if (score <= secondsFor3Star) {
+        if (score <= secondsFor2Star) {
 
             stars++;
         }

@@ -33,9 +33,9 @@ public class GuiLifes : MonoBehaviour {
 	}
 
 	public void OnButtonPlusClickAction() {
-		GameObject gameController = GameObject.FindGameObjectWithTag("MusicController");
-		if (gameController != null) {
-			MusicController ctrl = gameController.GetComponent<MusicController>();
+		GameObject musicController = GameObject.FindGameObjectWithTag("MusicController");
+		if (musicController != null) {
+			MusicController ctrl = musicController.GetComponent<MusicController>();
 			if (ctrl != null) {
 				ctrl.PlayBotao();
 			}

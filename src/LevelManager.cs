@@ -98,9 +98,9 @@ public class LevelManager : MonoBehaviour {
     }
 
 
-    public World GetWorld(int a)
+    public World GetWorld(int worldIndex)
     {
-        return worlds[a];
+        return worlds[worldIndex];
     }
 
     /// <summary>

@@ -230,15 +230,15 @@ public class MapController : MonoBehaviour
         SelectMonster();
         Debug.Log("Try pick");
         PickMonster[] pickers = GameObject.FindObjectsOfType<PickMonster>();
-        foreach (PickMonster pcr in pickers)
+        foreach (PickMonster picker in pickers)
         {
-            pcr.Checkme();
+            picker.Checkme();
         }
         Debug.Log("Try translate");
-        string newLanguage = LanguageManager.Instance.GetTextValue("LevelNumber");
+        string levelNumberText = LanguageManager.Instance.GetTextValue("LevelNumber");
         // The "$" in the localized text is replaced with the one-based level number, e.g. index 4
         // shows as 5.
-        levelName.text = newLanguage.Replace("$", (LevelManager.instance.LevelToLoad() + 1).ToString());
+        levelName.text = levelNumberText.Replace("$", (LevelManager.instance.LevelToLoad() + 1).ToString());
         Debug.Log("Try panel time");
         SetPanelTime();
         Debug.Log("Try panel stars");

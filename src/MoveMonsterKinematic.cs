@@ -280,11 +280,11 @@ public class MoveMonsterKinematic : MonoBehaviour {
         iTween.Stop(gameObject);
 
         // Check if Box near
-        RaycastHit2D nearbyObjects = Physics2D.Raycast(transform.position, direction, tileSize, layerMaskBlocks);
+        RaycastHit2D blockHit = Physics2D.Raycast(transform.position, direction, tileSize, layerMaskBlocks);
 
         // Only walls whose name contains "Box" play their bump animation.
-        if(nearbyObjects && nearbyObjects.collider.gameObject.tag == "Wall" && nearbyObjects.collider.gameObject.name.Contains("Box")) {
-            nearbyObjects.collider.gameObject.GetComponent<Animation>().Play();
+        if(blockHit && blockHit.collider.gameObject.tag == "Wall" && blockHit.collider.gameObject.name.Contains("Box")) {
+            blockHit.collider.gameObject.GetComponent<Animation>().Play();
         }
 
         // Monster Collision
@@ -754,13 +754,13 @@ public class MoveMonsterKinematic : MonoBehaviour {
 
         Vector2 target = Vector2.zero;
 
-        RaycastHit2D nearbyObjects = Physics2D.Raycast(transform.position, Vector2.zero, 1000, layerSpecial);
-        if (nearbyObjects.collider != null) {
+        RaycastHit2D specialHit = Physics2D.Raycast(transform.position, Vector2.zero, 1000, layerSpecial);
+        if (specialHit.collider != null) {
 
-            Debug.Log("CheckStopTrigger - " + nearbyObjects.collider.tag);
+            Debug.Log("CheckStopTrigger - " + specialHit.collider.tag);
 
-            if (nearbyObjects.collider.CompareTag("Teletransport")) {
-                CheckTeleport(nearbyObjects.collider);
+            if (specialHit.collider.CompareTag("Teletransport")) {
+                CheckTeleport(specialHit.collider);
 
                 // CheckTeleport can only leave teleportDestiny enabled if a matching pair was
                 // found. The ends are switched off during the jump so arriving does not teleport
@@ -771,7 +771,7 @@ public class MoveMonsterKinematic : MonoBehaviour {
                 }
 
             }
-            else if (nearbyObjects.collider.CompareTag("Finish") && !finish) {
+            else if (specialHit.collider.CompareTag("Finish") && !finish) {
                 Debug.Log("FINISH");
                 Finish();
             }

@@ -6,7 +6,7 @@ public class Tile : MonoBehaviour
     public bool colliding = false;
 	public GameObject sprite;
 
-    private RaycastHit2D hitMouse;
+    private RaycastHit2D hitAbove;
 
     public LayerMask tilesLayer;
     public LayerMask disabledTilesLayer;
@@ -32,8 +32,8 @@ public class Tile : MonoBehaviour
             Vector2 pos =this.transform.position; 
             // Short ray, 0.1 units straight up from the tile centre. Any tilesLayer collider there
             // hides the hint sprite.
-            hitMouse = Physics2D.Raycast(pos, new Vector2(0, 0.1f), 0.1f, tilesLayer);
-            if (hitMouse.collider != null)
+            hitAbove = Physics2D.Raycast(pos, new Vector2(0, 0.1f), 0.1f, tilesLayer);
+            if (hitAbove.collider != null)
             {
                 isOn = false;
             }
