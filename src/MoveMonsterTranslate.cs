@@ -94,13 +94,12 @@ public class MoveMonsterTranslate : MonoBehaviour {
     /// throw here until UpdateMonsters refreshes the list.
     /// </summary>
     bool isMovingMonster() {
-        bool moving = false;
         foreach(MoveMonsterKinematic m in movingMonsters) {
             if(m.moving) {
                 return true;
             }
         }
-        return moving;
+        return false;
     }
 
     public void UpdateMonsters() {
@@ -404,7 +403,7 @@ public class MoveMonsterTranslate : MonoBehaviour {
     Vector2 Raycast(Vector2 direction) {
         Vector2 target = Vector2.zero;
 
-        int layerMask = (int)layerMaskBlocks | (int)layerMaskMonsters;
+        int layerMask = layerMaskBlocks | layerMaskMonsters;
         var hit = Physics2D.Raycast(transform.position, direction, 100f, layerMask);
         if (hit.collider != null) {
             target = hit.point;
@@ -415,7 +414,7 @@ public class MoveMonsterTranslate : MonoBehaviour {
     
 
     bool FreeTile(Vector2 direction) {
-        var hit = Physics2D.Raycast(transform.position, direction, tileSize, (int)layerMaskBlocks);
+        var hit = Physics2D.Raycast(transform.position, direction, tileSize, layerMaskBlocks);
         if (hit.collider != null) {
             float distance = Mathf.Abs(hit.point.x - transform.position.x);
             distance += Mathf.Abs(hit.point.y - transform.position.y);
@@ -425,7 +424,7 @@ public class MoveMonsterTranslate : MonoBehaviour {
             // This creature's own collider is moved off the monster layer during the ray so it
             // does not hit itself, then restored.
             monsterCollider.layer = LayerMask.NameToLayer("Ignore Raycast");
-            var hitOtherMonster = Physics2D.Raycast(transform.position, direction, tileSize, (int)layerMaskMonsters);
+            var hitOtherMonster = Physics2D.Raycast(transform.position, direction, tileSize, layerMaskMonsters);
             monsterCollider.layer = LayerMask.NameToLayer("Monsters");
             if (hitOtherMonster.collider != null) {
                 float distance = Mathf.Abs(hitOtherMonster.point.x - transform.position.x);
