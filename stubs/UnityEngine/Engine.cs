@@ -362,18 +362,18 @@ namespace UnityEngine
             {
                 if (c.destroyed)
                     continue;
-                Component k = (Component)Activator.CreateInstance(c.GetType(), true);
-                map[c] = k;
+                Component copy = (Component)Activator.CreateInstance(c.GetType(), true);
+                map[c] = copy;
                 if (c is Transform)
                 {
-                    go.AttachTransform((Transform)k);
-                    ((Transform)k).localPosition = ((Transform)c).localPosition;
+                    go.AttachTransform((Transform)copy);
+                    ((Transform)copy).localPosition = ((Transform)c).localPosition;
                     continue;
                 }
-                k.go = go;
-                go.components.Add(k);
+                copy.go = go;
+                go.components.Add(copy);
                 if (c is Behaviour)
-                    ((Behaviour)k).enabled = ((Behaviour)c).enabled;
+                    ((Behaviour)copy).enabled = ((Behaviour)c).enabled;
             }
             foreach (Transform child in source.transform.children)
             {

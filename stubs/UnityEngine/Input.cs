@@ -61,16 +61,16 @@ namespace UnityEngine
 
         public Vector3 ScreenToWorldPoint(Vector3 p)
         {
-            float k = 2 * orthographicSize / Screen.height;
+            float unitsPerPixel = 2 * orthographicSize / Screen.height;
             Vector3 c = transform.position;
-            return new Vector3(c.x + (p.x - Screen.width / 2f) * k, c.y + (p.y - Screen.height / 2f) * k, c.z + p.z);
+            return new Vector3(c.x + (p.x - Screen.width / 2f) * unitsPerPixel, c.y + (p.y - Screen.height / 2f) * unitsPerPixel, c.z + p.z);
         }
 
         public Vector3 WorldToScreenPoint(Vector3 w)
         {
-            float k = Screen.height / (2 * orthographicSize);
+            float pixelsPerUnit = Screen.height / (2 * orthographicSize);
             Vector3 c = transform.position;
-            return new Vector3((w.x - c.x) * k + Screen.width / 2f, (w.y - c.y) * k + Screen.height / 2f, w.z - c.z);
+            return new Vector3((w.x - c.x) * pixelsPerUnit + Screen.width / 2f, (w.y - c.y) * pixelsPerUnit + Screen.height / 2f, w.z - c.z);
         }
     }
 

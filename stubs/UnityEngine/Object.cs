@@ -23,8 +23,8 @@ namespace UnityEngine
         static bool IsNull(Object o) { return ReferenceEquals(o, null) || o.IsDestroyed(); }
         public static bool operator ==(Object a, Object b)
         {
-            bool an = IsNull(a), bn = IsNull(b);
-            return an || bn ? an && bn : ReferenceEquals(a, b);
+            bool aNull = IsNull(a), bNull = IsNull(b);
+            return aNull || bNull ? aNull && bNull : ReferenceEquals(a, b);
         }
         public static bool operator !=(Object a, Object b) { return !(a == b); }
         public static implicit operator bool(Object o) { return !IsNull(o); }

@@ -25,13 +25,13 @@ namespace UnityEngine
                 if (File.Exists(FilePath))
                     foreach (string line in File.ReadAllLines(FilePath))
                     {
-                        string[] p = line.Split('\t');
-                        if (p.Length != 3)
+                        string[] fields = line.Split('\t');
+                        if (fields.Length != 3)
                             continue;
-                        string key = Unescape(p[1]), v = Unescape(p[2]);
-                        if (p[0] == "i")
+                        string key = Unescape(fields[1]), v = Unescape(fields[2]);
+                        if (fields[0] == "i")
                             values[key] = int.Parse(v, CultureInfo.InvariantCulture);
-                        else if (p[0] == "f")
+                        else if (fields[0] == "f")
                             values[key] = float.Parse(v, CultureInfo.InvariantCulture);
                         else
                             values[key] = v;

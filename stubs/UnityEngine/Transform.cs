@@ -76,7 +76,7 @@ namespace UnityEngine
         // UI objects keep screen pixels: with no camera the point is its own screen point.
         public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
         {
-            return cam == null ? (Vector2)worldPoint : (Vector2)cam.WorldToScreenPoint(worldPoint);
+            return cam == null ? worldPoint : cam.WorldToScreenPoint(worldPoint);
         }
     }
 

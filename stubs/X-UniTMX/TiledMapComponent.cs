@@ -41,7 +41,7 @@ namespace X_UniTMX
 				float row = Mathf.Floor(Float(obj, "y") / tileHeight);
 				Vector3 position = new Vector3(col - width / 2f + 0.5f, height / 2f - row - 0.5f, 0);
 
-				GameObject copy = (GameObject)Instantiate(prefab, position, Quaternion.identity);
+				GameObject copy = Instantiate(prefab, position, Quaternion.identity);
 				copy.transform.parent = transform;
 				made.Add(copy);
 			}
