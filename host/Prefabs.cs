@@ -60,7 +60,7 @@ static class Prefabs
         t.tag = tag;
         t.layer = layer;
         BoxCollider2D box = t.AddComponent<BoxCollider2D>();
-        box.size = new Vector2(1, 1);
+        box.size = Vector2.one;
         box.isTrigger = trigger;
     }
 
@@ -88,7 +88,7 @@ static class Prefabs
         m.swipeCollideArea.tag = "SwipeCollider";
         m.swipeCollideArea.layer = Layers.SwipeArea;
         BoxCollider2D area = m.swipeCollideArea.AddComponent<BoxCollider2D>();
-        area.size = new Vector2(1, 1);
+        area.size = Vector2.one;
         area.isTrigger = true;
         m.swipeCollideArea.AddComponent<MonsterSwipeHandler>();
 

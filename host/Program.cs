@@ -50,28 +50,28 @@ static class Program
         PlayerPrefs.Save();
     }
 
-    static void Command(string[] w)
+    static void Command(string[] words)
     {
-        switch (w[0])
+        switch (words[0])
         {
             case "load":
-                SceneManager.LoadScene(w[1]);
+                SceneManager.LoadScene(words[1]);
                 Engine.Step();
                 break;
             case "click":
-                Click(string.Join(" ", w, 1, w.Length - 1));
+                Click(string.Join(" ", words, 1, words.Length - 1));
                 break;
             case "tap":
-                Engine.Tap(F(w[1]), F(w[2]));
+                Engine.Tap(ParseFloat(words[1]), ParseFloat(words[2]));
                 break;
             case "swipe":
-                Engine.Swipe(F(w[1]), F(w[2]), F(w[3]), F(w[4]));
+                Engine.Swipe(ParseFloat(words[1]), ParseFloat(words[2]), ParseFloat(words[3]), ParseFloat(words[4]));
                 break;
             case "wait":
-                Engine.Run(F(w[1]));
+                Engine.Run(ParseFloat(words[1]));
                 break;
             case "show":
-                Show(w.Length > 1 ? string.Join(" ", w, 1, w.Length - 1) : "");
+                Show(words.Length > 1 ? string.Join(" ", words, 1, words.Length - 1) : "");
                 break;
             case "prefs":
                 PlayerPrefs.Save();
@@ -79,12 +79,12 @@ static class Program
                 Console.Write(File.Exists(path) ? File.ReadAllText(path) : "");
                 break;
             default:
-                Console.WriteLine("unknown command: " + w[0]);
+                Console.WriteLine("unknown command: " + words[0]);
                 break;
         }
     }
 
-    static float F(string s)
+    static float ParseFloat(string s)
     {
         return float.Parse(s, CultureInfo.InvariantCulture);
     }

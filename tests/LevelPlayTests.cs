@@ -2,9 +2,9 @@ public class LevelPlayTests
 {
     static readonly string[] OpenLevel2 = { "click BtnPlay", "wait 1", "click Level2", "click BtnLevelPlay", "wait 1" };
 
-    // Job 7: the map loads, a swipe slides to the wall, a blocked swipe only plays feedback, the win scores, saves and opens the next level.
+    // The map loads, a swipe slides to the wall, a blocked swipe only plays feedback, the win scores, saves and opens the next level.
     [Fact]
-    public void Job07_PlayLevel()
+    public void PlayLevelSlidesToWallWinsAndOpensNextLevel()
     {
         var g = new Game();
         g.Save("i\tCurrentStep\t1", "i\tCurrentLevelWRL01\t1", "i\tLevelStars0_WRL01\t3");
@@ -24,9 +24,9 @@ public class LevelPlayTests
             Assert.Contains("i\t" + kept + "\n", prefs);
     }
 
-    // Job 8: a hole drops the monster (shake, lose panel); a breakable box breaks; a teleporter sends it across; goo stops it at once and is used up.
+    // A hole drops the monster (shake, lose panel); a breakable box breaks; a teleporter sends it across; goo stops it at once and is used up.
     [Fact]
-    public void Job08_LevelTiles()
+    public void LevelTilesHoleBreakableBoxTeleporterAndGoo()
     {
         var g = new Game();
         g.Save("i\tCurrentStep\t2", "i\tCurrentLevelWRL01\t2", "i\tTutorial3\t1");
@@ -51,9 +51,9 @@ public class LevelPlayTests
         Assert.DoesNotContain("\nGosma(Clone)", Game.Outputs(log, "show Gosma(")[1]);
     }
 
-    // Job 9: pause ignores swipes, resume, restart takes a life, next level gives one back and opens the next window; restart with no life opens the life store, exit goes to the map.
+    // Pause ignores swipes, resume, restart takes a life, next level gives one back and opens the next window; restart with no life opens the life store, exit goes to the map.
     [Fact]
-    public void Job09_LevelControls()
+    public void LevelControlsPauseRestartNextAndExit()
     {
         var g = new Game();
         g.Save("i\tCurrentStep\t1", "i\tCurrentLevelWRL01\t1", "i\tLevelStars0_WRL01\t3", "i\tPlayerLifes\t3", "i\tFirstTimeOutOfLives\t1");
@@ -77,9 +77,9 @@ public class LevelPlayTests
         Assert.Contains("BtnHome (80,80) [on]", log);
     }
 
-    // Job 10: the tutorial shows the first time, the help button appears once passed and reopens it; a hint spends one Hints and only the hinted swipe moves.
+    // The tutorial shows the first time, the help button appears once passed and reopens it; a hint spends one Hints and only the hinted swipe moves.
     [Fact]
-    public void Job10_HintsAndTutorial()
+    public void TutorialOnceThenHelpAndHintGuidesSwipe()
     {
         var g = new Game();
         string[] open = { "click BtnPlay", "wait 1", "click Level1", "click BtnLevelPlay", "wait 1", "show PanelTutorial0", "show BtnHelp" };
@@ -100,9 +100,9 @@ public class LevelPlayTests
         Assert.Contains("BtnHelp (640,1200) [on]", log);
     }
 
-    // Job 11: the goo button opens placing mode, a tap on a goo tile places goo and uses one; with none left the store opens; off in the first steps.
+    // The goo button opens placing mode, a tap on a goo tile places goo and uses one; with none left the store opens; off in the first steps.
     [Fact]
-    public void Job11_Goo()
+    public void GooPlacedOnTappedTileAndUsedUp()
     {
         var g = new Game();
         g.Save("i\tCurrentStep\t3", "i\tCurrentLevelWRL01\t3", "i\tgoo\t1");
@@ -126,9 +126,9 @@ public class LevelPlayTests
         Assert.Contains("BtnGoo is not interactable", g.Play(OpenLevel2.Append("click BtnGoo").ToArray()));
     }
 
-    // Rule: on a replay, stars come from whole seconds per move (<= 5: 3, <= 10: 2, else 1), the better record is kept and only the points gained are given.
+    // On a replay, stars come from whole seconds per move (<= 5: 3, <= 10: 2, else 1), the better record is kept and only the points gained are given.
     [Fact]
-    public void Rule_ReplayStarsBySecondsPerMoveKeepBestRecord()
+    public void ReplayStarsBySecondsPerMoveKeepBestRecord()
     {
         var g = new Game();
         g.Save("i\tCurrentStep\t3", "i\tCurrentLevelWRL01\t3", "i\tLevelStars0_WRL01\t3", "i\tLevelStars1_WRL01\t3",
@@ -144,9 +144,9 @@ public class LevelPlayTests
         }
     }
 
-    // Rule: a first clear gives full stars up to step 2 however slow; from step 3 the newest level counts the time kept from earlier sessions.
+    // A first clear gives full stars up to step 2 however slow; from step 3 the newest level counts the time kept from earlier sessions.
     [Fact]
-    public void Rule_FirstClearFullStarsInFirstStepsThenSavedTimeCounts()
+    public void FirstClearFullStarsInFirstStepsThenSavedTimeCounts()
     {
         var g = new Game();
         g.Save("i\tCurrentStep\t2", "i\tCurrentLevelWRL01\t2", "i\tTutorial3\t1");
@@ -163,9 +163,9 @@ public class LevelPlayTests
         Assert.Contains("i\tLevelTime3_WRL01\t106\n", Game.After(log, "prefs"));
     }
 
-    // Rule: a paid hint guides the rest of the solution for free and a second press spends nothing; with no Hints item the store opens.
+    // A paid hint guides the rest of the solution for free and a second press spends nothing; with no Hints item the store opens.
     [Fact]
-    public void Rule_HintsSpendOnceAndOpenStoreWhenNone()
+    public void HintsSpendOnceAndOpenStoreWhenNone()
     {
         var g = new Game();
         g.Save("i\tTutorial0\t1", "i\thints\t1");

@@ -1,8 +1,8 @@
 public class MapAndEffectsTests
 {
-    // Job 6: level buttons show the global number and stars and open when reached or completed; the window shows the level, time and stars; Play takes a life; with none, free lives once, then the life store.
+    // Level buttons show the global number and stars and open when reached or completed; the window shows the level, time and stars; Play takes a life; with none, free lives once, then the life store.
     [Fact]
-    public void Job06_WorldMap()
+    public void WorldMapButtonsLevelWindowAndLives()
     {
         var g = new Game();
         g.Save("i\tCurrentStep\t2", "i\tCurrentLevelWRL01\t2", "i\tLevelStars0_WRL01\t3", "i\tLevelStars1_WRL01\t1",
@@ -33,9 +33,9 @@ public class MapAndEffectsTests
         Assert.Contains("PanelOutoflives (360,640)", log);
     }
 
-    // Job 22: clouds spawn and are recycled; the world's particles; a tap on a wall next to a monster plays the block effect; tile hints while placing goo; the kick and trail of a swipe.
+    // Clouds spawn and are recycled; the world's particles; a tap on a wall next to a monster plays the block effect; tile hints while placing goo; the kick and trail of a swipe.
     [Fact]
-    public void Job22_Effects()
+    public void EffectsCloudsParticlesBlockKickAndTrail()
     {
         var g = new Game();
         string log = g.Play("wait 3", "show Cloud", "wait 60", "show Cloud");
@@ -58,9 +58,9 @@ public class MapAndEffectsTests
         Assert.Contains("Trail(Clone) (520,800)", log);
     }
 
-    // Rule: a level's step is world * 21 + level, so a world's challenge step keeps the next world shut and skips the next-level window.
+    // A level's step is world * 21 + level, so a world's challenge step keeps the next world shut and skips the next-level window.
     [Fact]
-    public void Rule_StepsOpenLevelsAcrossWorlds()
+    public void StepsOpenLevelsAcrossWorlds()
     {
         var g = new Game();
         g.Save("i\tCurrentStep\t20", "i\tCurrentLevelWRL01\t20", "s\tWorldCompletedWRL01\tTRUE", "s\tPreviousScene\tCompletedLevel");

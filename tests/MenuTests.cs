@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 
 public class MenuTests
 {
-    // Job 1: the sample's welcome notification, then its three GUI buttons reach the notification centre.
+    // The sample's welcome notification, then its three GUI buttons reach the notification centre.
     [Fact]
     public void NotificationPluginSampleSendsClearsAndNumbers()
     {
@@ -17,7 +17,7 @@ public class MenuTests
         Assert.Contains("[notification] badge 5", Game.Output(log, "tap 360 980"));
     }
 
-    // Job 2: the reminder is scheduled an hour after launch, and not when notifications are switched off.
+    // The reminder is scheduled an hour after launch, and not when notifications are switched off.
     [Fact]
     public void ReminderScheduledAnHourAfterLaunchUnlessSwitchedOff()
     {
@@ -28,7 +28,7 @@ public class MenuTests
         Assert.DoesNotContain("[notification]", off.Play("wait 1"));
     }
 
-    // Job 3: panels open and close, the notifications switch flips its icon and is saved, restore gives nothing, Play loads the map.
+    // Panels open and close, the notifications switch flips its icon and is saved, restore gives nothing, Play loads the map.
     [Fact]
     public void MainMenuPanelsNotificationsRestoreAndPlay()
     {
@@ -56,7 +56,7 @@ public class MenuTests
         Assert.DoesNotContain("NotificationsOn (", Game.Output(again, "show Notifications"));
     }
 
-    // Job 4: the device's language at launch, then a chosen one changes the looked-up texts, the icon, and is kept.
+    // The device's language at launch, then a chosen one changes the looked-up texts, the icon, and is kept.
     [Fact]
     public void LanguageFromDeviceThenChosenOneIsUsedAndSaved()
     {

@@ -4,9 +4,9 @@ public class ProgressTests
 
     static string Ago(int seconds) => "s\tSaveTime\t" + DateTime.UtcNow.AddSeconds(-seconds).Ticks;
 
-    // Job 12: the challenge opens after world 1; its first level costs a life and, won, leads to the second.
+    // The challenge opens after world 1; its first level costs a life and, won, leads to the second.
     [Fact]
-    public void Job12_ChallengeLevelsPlayInOrder()
+    public void ChallengeLevelsPlayInOrder()
     {
         var g = new Game();
         g.Save(AtChallenge1);
@@ -18,7 +18,7 @@ public class ProgressTests
         Assert.DoesNotContain("ChallengeMarker1", s[12]);
     }
 
-    // Rule: the button stays shut before the world is completed; the last challenge level opens the next world, whose first level is won.
+    // The button stays shut before the world is completed; the last challenge level opens the next world, whose first level is won.
     [Fact]
     public void ChallengeLastLevelOpensNextWorld()
     {
@@ -38,7 +38,7 @@ public class ProgressTests
         Assert.Contains("Challenge1 (360,2350) [off]", g.Play("click BtnPlay", "show Challenge1"));
     }
 
-    // Rule: paying 2000 coins skips the challenge from either button; short of coins neither button does anything.
+    // Paying 2000 coins skips the challenge from either button; short of coins neither button does anything.
     [Fact]
     public void ChallengeBoughtWithCoins()
     {
@@ -54,9 +54,9 @@ public class ProgressTests
         }
     }
 
-    // Job 15: the life count and its countdown; a life refills when the countdown ends, up to "MAX".
+    // The life count and its countdown; a life refills when the countdown ends, up to "MAX".
     [Fact]
-    public void Job15_LivesCountDownAndRefill()
+    public void LivesCountDownAndRefill()
     {
         var g = new Game();
         g.Save("i\tPlayerLifes\t4", "f\tTimeNewLife\t3");
@@ -67,7 +67,7 @@ public class ProgressTests
         Assert.Contains("TimeNewLife (130,1230) \"MAX\"", s[5]);
     }
 
-    // Rule: time passed while the game was closed refills lives and runs the countdown, never beyond the maximum.
+    // Time passed while the game was closed refills lives and runs the countdown, never beyond the maximum.
     [Fact]
     public void LivesRefillAcrossRestart()
     {
@@ -82,7 +82,7 @@ public class ProgressTests
         Assert.Contains("TimeNewLife (130,1230) \"MAX\"", log);
     }
 
-    // Rule: lives can be bought only at zero (the life store adds one); the free-lives offer (a restart at zero) gives five.
+    // Lives can be bought only at zero (the life store adds one); the free-lives offer (a restart at zero) gives five.
     [Fact]
     public void BuyLivesOnlyAtZeroAndFreeLives()
     {
@@ -99,9 +99,9 @@ public class ProgressTests
         Assert.Contains("i\tPlayerLifes\t5", log);
     }
 
-    // Job 17: at level 20 a gift gives one monster of its tier once; Facebook and video give theirs; closing asks a rating.
+    // At level 20 a gift gives one monster of its tier once; Facebook and video give theirs; closing asks a rating.
     [Fact]
-    public void Job17_GiftAtLevel20()
+    public void GiftAtLevel20GivesMonsterOfItsTierOnce()
     {
         var g = new Game();
         g.Save("i\tCurrentStep\t20", "i\tCurrentLevelWRL01\t20", "s\tWorldCompletedWRL01\tTRUE");
@@ -118,7 +118,7 @@ public class ProgressTests
         Assert.DoesNotContain("PanelGift (", g.Play("click BtnPlay", "show PanelGift"));
     }
 
-    // Rule: levels 40, 60 and 80 each give a monster of their own tier and mark their gift; only 40 also asks a rating.
+    // Levels 40, 60 and 80 each give a monster of their own tier and mark their gift; only 40 also asks a rating.
     [Fact]
     public void GiftsByLevel()
     {
@@ -134,9 +134,9 @@ public class ProgressTests
         }
     }
 
-    // Job 18: the first spin opens the free roulette, the next the video one; the countdown ends in "SPIN!".
+    // The first spin opens the free roulette, the next the video one; the countdown ends in "SPIN!".
     [Fact]
-    public void Job18_Roulette()
+    public void RouletteFreeSpinThenVideoAndCountdown()
     {
         var g = new Game();
         g.Save("i\tTimeNewRoulette\t3");
@@ -149,7 +149,7 @@ public class ProgressTests
         Assert.Contains("TimeNewSpin (600,1230) \"SPIN!\"", s[10]);
     }
 
-    // Rule: the roulette countdown runs while the game is closed and shows hours from one hour on.
+    // The roulette countdown runs while the game is closed and shows hours from one hour on.
     [Fact]
     public void RouletteCountdownAcrossRestart()
     {

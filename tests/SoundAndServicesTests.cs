@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 
 public class SoundAndServicesTests
 {
-    // Job 5: menu and world music, effects on actions; both mute switches silence, show their icons and are kept.
+    // Menu and world music, effects on actions; both mute switches silence, show their icons and are kept.
     [Fact]
     public void MusicAndSoundPlayAndMuteSwitchesAreSaved()
     {
@@ -45,7 +45,7 @@ public class SoundAndServicesTests
         Assert.Contains("[music] play MusicaMenuprincipal", Game.Output(log, "click BtnExitConfirm"));
     }
 
-    // Job 19: sign-in at start, a new best level posted, the board shows it; signed out, the board asks to sign in again.
+    // Sign-in at start, a new best level posted, the board shows it; signed out, the board asks to sign in again.
     [Fact]
     public void LeaderboardSignsInPostsBestLevelAndShowsBoard()
     {
@@ -79,7 +79,7 @@ public class SoundAndServicesTests
         Assert.DoesNotContain("[social] score", log);
     }
 
-    // Job 20: restarting, exiting and completing a level send their events with level, lives, stars and time (the win panel's).
+    // Restarting, exiting and completing a level send their events with level, lives, stars and time (the win panel's).
     [Fact]
     public void AnalyticsLevelRestartedExitedAndCompletedEvents()
     {
@@ -93,7 +93,7 @@ public class SoundAndServicesTests
         Assert.Matches(@"\[analytics\] LevelCompleted Level=Level\d+ Stars=3 Time=" + seconds + "\n", Game.Output(log, "wait 3"));
     }
 
-    // Job 21: the top panel shows on the map only; leaving the map clears its plus-button handlers.
+    // The top panel shows on the map only; leaving the map clears its plus-button handlers.
     [Fact]
     public void SceneFlowTopPanelOnMapOnlyAndHandlersCleared()
     {

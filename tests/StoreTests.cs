@@ -1,8 +1,8 @@
 public class StoreTests
 {
-    // Job 13: the store sells with coins: prices, Owned and Unavailable, buttons on only when affordable; leaving asks a rating once.
+    // The store sells with coins: prices, Owned and Unavailable, buttons on only when affordable; leaving asks a rating once.
     [Fact]
-    public void Job13_StoreBuysWithCoins()
+    public void StoreBuysWithCoins()
     {
         var g = new Game();
         g.Save("i\tPlayerCoins\t700");
@@ -21,7 +21,7 @@ public class StoreTests
         Assert.DoesNotContain("PanelRate (", s[16]);
     }
 
-    // Rule: coins, goo and bought monsters are saved and come back at the next launch.
+    // Coins, goo and bought monsters are saved and come back at the next launch.
     [Fact]
     public void StoreBalancesRestoredAtNextLaunch()
     {
@@ -34,7 +34,7 @@ public class StoreTests
         Assert.Contains("GooLeft (240,60) \"6\"", log);
     }
 
-    // Rule: the starter monster is owned; the level unlocks its own tier (45: Mumia, Pirata, Reilouco), not the next.
+    // The starter monster is owned; the level unlocks its own tier (45: Mumia, Pirata, Reilouco), not the next.
     [Fact]
     public void StoreUnlockTierByLevel()
     {
@@ -47,9 +47,9 @@ public class StoreTests
         Assert.Contains("Price (540,190) \"Owned\"", log);
     }
 
-    // Job 14: the equipped monster is centred; a centred owned one is equipped with Play on, a locked one turns Play off.
+    // The equipped monster is centred; a centred owned one is equipped with Play on, a locked one turns Play off.
     [Fact]
-    public void Job14_MonsterPicker()
+    public void MonsterPickerEquipsOwnedAndLockedTurnsPlayOff()
     {
         var g = new Game();
         g.Save("i\tmonster_baby\t1");
@@ -65,9 +65,9 @@ public class StoreTests
         Assert.Contains("BtnLevelPlay (360,380) [on]", s[17]);
     }
 
-    // Job 16: the coin counter follows the balance; 100 free coins are given; its plus button opens the store.
+    // The coin counter follows the balance; 100 free coins are given; its plus button opens the store.
     [Fact]
-    public void Job16_Coins()
+    public void CoinCounterFollowsBalanceFreeCoinsAndPlusButton()
     {
         var g = new Game();
         g.Save("i\tPlayerCoins\t250");
